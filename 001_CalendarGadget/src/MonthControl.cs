@@ -698,9 +698,27 @@ namespace CalendarGadget
 				// instead of an index error.
 				String description = this.scheduleDescriptions != null && this.scheduleDescriptions.Length > day ?
 					this.scheduleDescriptions[day] : String.Empty;
-				return MonthControl.FormatTooltip(this.TooltipFormat, displayDate, description);
+				return this.FormatTooltip(this.TooltipFormat, displayDate, description);
 				}
 			return String.Empty;
+			}
+
+		/// <summary>
+		/// Reads the schedules of the shown month from the appointment book and returns each
+		/// day's appointments as text, one a line, indexed by day number (slot 0 unused).
+		/// </summary>
+		private string[] GetScheduleDescriptions()
+			{
+			DateTime date = this.Date;
+			this.schedules = Program.Appointments.Schedule(date.Year, date.Month);
+			string[] descriptions = new string[DateComputations.GetDaysInMonth(date) + 1];
+			foreach (Schedule schedule in this.schedules)
+				{
+				int day = schedule.Date.Day;
+				descriptions[day] = descriptions[day] == null ? schedule.ToString() :
+					descriptions[day] + Environment.NewLine + schedule.ToString();
+				}
+			return descriptions;
 			}
 
 		/// <inheritdoc/>
