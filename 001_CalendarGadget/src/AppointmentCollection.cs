@@ -137,10 +137,11 @@ namespace CalendarGadget
 						// ask user permission to replace
 						if (!Program.Verify(question))
 							return;
+						// KeyedCollection.Add throws ArgumentException for a key that is already
+						// present, so the old entry goes first.
+						this.Remove(newAppointment.Identifier);
 						}
 
-					// KeyedCollection.Add throws ArgumentException for a key that is already
-					// present.
 					this.Add(newAppointment);
 					}
 

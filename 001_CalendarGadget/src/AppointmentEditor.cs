@@ -121,6 +121,9 @@ namespace CalendarGadget {
             // load comboBox's and then appt data into dialog
             this.LoadDurationComboBox();
             this.LoadReminderComboBox();
+            foreach (Week week in Enum.GetValues(typeof(Week))) {
+                this.monthlyComboBox.Items.Add(week);
+            }
             this.LoadAppointment();
 
             base.OnLoad(e);
@@ -164,6 +167,13 @@ namespace CalendarGadget {
             // NumericUpDown throws ArgumentOutOfRangeException outside its range of 1 to 99, so
             // Interval must lie in that range.
             this.repeatUpDown.Value = appointment.Recurrence.Interval;
+            this.offsetUpDown.Value = appointment.Recurrence.Offset;
+            this.monthlyComboBox.SelectedItem = appointment.Recurrence.Week;
+            // Read before the boxes are set, since each box writes all seven back.
+            bool[] weekdays = appointment.Recurrence.Weekdays;
+            for (int day = 0; day < weekdays.Length; day++) {
+                this.WeekdayBoxes()[day].Checked = weekdays[day];
+            }
 
             // Patterns not listed below stay at index 0, which the selection handler maps to
             // Pattern.None.
@@ -205,6 +215,12 @@ namespace CalendarGadget {
             } // switch
             this.recurrsComboBox.SelectedIndex = recurrenceIndex;
 
+            // The count and the date are shown before a radio button is checked, because
+            // checking one writes them into the recurrence.
+            this.repeatUpDown2.Value = Math.Max(1, appointment.Recurrence.Iterate);
+            if (appointment.Recurrence.End != DateTimePicker.MaximumDateTime) {
+                this.untilDateTimePicker.Value = appointment.Recurrence.End;
+            }
             // A nonzero Iterate means a fixed count and takes precedence over End.
             // DateTimePicker.MaximumDateTime marks repeating forever. Any other End with Iterate
             // zero reads as an end date.
@@ -308,6 +324,14 @@ namespace CalendarGadget {
             this.repeatUpDown2.Enabled = enable;
             this.untilRadioButton.Enabled = enable;
             this.untilDateTimePicker.Enabled = enable;
+        }
+
+        /// <summary>
+        /// The weekday boxes in the order of System.DayOfWeek, from Sunday.
+        /// </summary>
+        private CheckBox[] WeekdayBoxes() {
+            return new CheckBox[] { sundayCheckBox, mondayCheckBox, tuesdayCheckBox1, wednesdayCheckBox,
+                thursdayCheckBox, fridayCheckBox, saturdayCheckBox };
         }
 
         private void RepeatOffset(bool enable) {
@@ -488,6 +512,7 @@ namespace CalendarGadget {
         /// All three radio buttons share this handler, so it runs twice per switch: once for the
         /// button losing the check and once for the one gaining it. Both runs test which button is
         /// checked and write the same state.
+        /// The count box and the until date share it too, so their values reach the recurrence.
         /// </summary>
         private void repeatCheckedChanged(object sender, EventArgs e) {
             if (this.foreverRadioButton.Checked) {
@@ -507,6 +532,23 @@ namespace CalendarGadget {
                 this.repeatUpDown2.Enabled = false;
                 this.untilDateTimePicker.Enabled = true;
             }
+        }
+
+        private void weekdayCheckBox_CheckedChanged(object sender, EventArgs e) {
+            CheckBox[] boxes = this.WeekdayBoxes();
+            bool[] weekdays = new bool[boxes.Length];
+            for (int day = 0; day < boxes.Length; day++) {
+                weekdays[day] = boxes[day].Checked;
+            }
+            this.appointment.Recurrence.Weekdays = weekdays;
+        }
+
+        private void offsetUpDown_ValueChanged(object sender, EventArgs e) {
+            this.appointment.Recurrence.Offset = (int)this.offsetUpDown.Value;
+        }
+
+        private void monthlyComboBox_SelectedIndexChanged(object sender, EventArgs e) {
+            this.appointment.Recurrence.Week = (Week)this.monthlyComboBox.SelectedItem;
         }
 
         /// <summary>
@@ -708,6 +750,7 @@ namespace CalendarGadget {
             0,
             -2147483648});
             this.offsetUpDown.Name = "offsetUpDown";
+            this.offsetUpDown.ValueChanged += new System.EventHandler(this.offsetUpDown_ValueChanged);
             // 
             // offsetLabel
             // 
@@ -720,48 +763,56 @@ namespace CalendarGadget {
             this.monthlyComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.monthlyComboBox, "monthlyComboBox");
             this.monthlyComboBox.Name = "monthlyComboBox";
+            this.monthlyComboBox.SelectedIndexChanged += new System.EventHandler(this.monthlyComboBox_SelectedIndexChanged);
             // 
             // sundayCheckBox
             // 
             resources.ApplyResources(this.sundayCheckBox, "sundayCheckBox");
             this.sundayCheckBox.Name = "sundayCheckBox";
             this.sundayCheckBox.UseVisualStyleBackColor = true;
+            this.sundayCheckBox.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
             // saturdayCheckBox
             // 
             resources.ApplyResources(this.saturdayCheckBox, "saturdayCheckBox");
             this.saturdayCheckBox.Name = "saturdayCheckBox";
             this.saturdayCheckBox.UseVisualStyleBackColor = true;
+            this.saturdayCheckBox.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
             // fridayCheckBox
             // 
             resources.ApplyResources(this.fridayCheckBox, "fridayCheckBox");
             this.fridayCheckBox.Name = "fridayCheckBox";
             this.fridayCheckBox.UseVisualStyleBackColor = true;
+            this.fridayCheckBox.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
             // thursdayCheckBox
             // 
             resources.ApplyResources(this.thursdayCheckBox, "thursdayCheckBox");
             this.thursdayCheckBox.Name = "thursdayCheckBox";
             this.thursdayCheckBox.UseVisualStyleBackColor = true;
+            this.thursdayCheckBox.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
             // wednesdayCheckBox
             // 
             resources.ApplyResources(this.wednesdayCheckBox, "wednesdayCheckBox");
             this.wednesdayCheckBox.Name = "wednesdayCheckBox";
             this.wednesdayCheckBox.UseVisualStyleBackColor = true;
+            this.wednesdayCheckBox.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
             // tuesdayCheckBox1
             // 
             resources.ApplyResources(this.tuesdayCheckBox1, "tuesdayCheckBox1");
             this.tuesdayCheckBox1.Name = "tuesdayCheckBox1";
             this.tuesdayCheckBox1.UseVisualStyleBackColor = true;
+            this.tuesdayCheckBox1.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
             // mondayCheckBox
             // 
             resources.ApplyResources(this.mondayCheckBox, "mondayCheckBox");
             this.mondayCheckBox.Name = "mondayCheckBox";
             this.mondayCheckBox.UseVisualStyleBackColor = true;
+            this.mondayCheckBox.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
             // unitsLabel
             // 
@@ -881,6 +932,7 @@ namespace CalendarGadget {
             resources.ApplyResources(this.untilDateTimePicker, "untilDateTimePicker");
             this.untilDateTimePicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
             this.untilDateTimePicker.Name = "untilDateTimePicker";
+            this.untilDateTimePicker.ValueChanged += new System.EventHandler(this.repeatCheckedChanged);
             // 
             // repeatUpDown2
             // 
@@ -891,6 +943,7 @@ namespace CalendarGadget {
             0,
             0});
             this.repeatUpDown2.Name = "repeatUpDown2";
+            this.repeatUpDown2.ValueChanged += new System.EventHandler(this.repeatCheckedChanged);
             this.repeatUpDown2.Value = new decimal(new int[] {
             1,
             0,

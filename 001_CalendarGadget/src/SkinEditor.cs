@@ -152,16 +152,19 @@ namespace CalendarGadget
 			// 
 			resources.ApplyResources(this.newToolStripButton, "newToolStripButton");
 			this.newToolStripButton.Name = "newToolStripButton";
+			this.newToolStripButton.Click += new System.EventHandler(this.newToolStripButton_Click);
 			// 
 			// openToolStripButton
 			// 
 			resources.ApplyResources(this.openToolStripButton, "openToolStripButton");
 			this.openToolStripButton.Name = "openToolStripButton";
+			this.openToolStripButton.Click += new System.EventHandler(this.openToolStripButton_Click);
 			// 
 			// saveToolStripButton
 			// 
 			resources.ApplyResources(this.saveToolStripButton, "saveToolStripButton");
 			this.saveToolStripButton.Name = "saveToolStripButton";
+			this.saveToolStripButton.Click += new System.EventHandler(this.saveToolStripButton_Click);
 			// 
 			// toolStripSeparator
 			// 
@@ -257,6 +260,7 @@ namespace CalendarGadget
 			// 
 			this.removeImageToolStripMenuItem.Name = "removeImageToolStripMenuItem";
 			resources.ApplyResources(this.removeImageToolStripMenuItem, "removeImageToolStripMenuItem");
+			this.removeImageToolStripMenuItem.Click += new System.EventHandler(this.removeImageToolStripMenuItem_Click);
 			// 
 			// exportImagesToolStripMenuItem
 			// 
@@ -366,16 +370,19 @@ namespace CalendarGadget
 			// 
 			this.updateImageNodeItem.Name = "updateImageNodeItem";
 			resources.ApplyResources(this.updateImageNodeItem, "updateImageNodeItem");
+			this.updateImageNodeItem.Click += new System.EventHandler(this.updateImageNodeItem_Click);
 			// 
 			// exportImageNodeItem
 			// 
 			this.exportImageNodeItem.Name = "exportImageNodeItem";
 			resources.ApplyResources(this.exportImageNodeItem, "exportImageNodeItem");
+			this.exportImageNodeItem.Click += new System.EventHandler(this.exportImageNodeItem_Click);
 			// 
 			// removeImageNodeItem
 			// 
 			this.removeImageNodeItem.Name = "removeImageNodeItem";
 			resources.ApplyResources(this.removeImageNodeItem, "removeImageNodeItem");
+			this.removeImageNodeItem.Click += new System.EventHandler(this.removeImageToolStripMenuItem_Click);
 			// 
 			// SkinEditor
 			// 
@@ -1047,6 +1054,116 @@ namespace CalendarGadget
 		/// <param name="e">An <c>EventArgs</c> that contains the event data.</param>
 		private void refreshImagesToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			RefreshAll();
+		}
+
+		/// <summary>
+		/// Occurs when the New button is selected.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">An <c>EventArgs</c> that contains the event data.</param>
+		private void newToolStripButton_Click(object sender, EventArgs e)
+		{
+			ReplaceSkin(Skin.NewSkin(), null);
+		}
+
+		/// <summary>
+		/// Occurs when the Open button is selected.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">An <c>EventArgs</c> that contains the event data.</param>
+		private void openToolStripButton_Click(object sender, EventArgs e)
+		{
+			OpenFileDialog ofd = new OpenFileDialog();
+			ofd.Filter = "Calendar Gadget Skin files (*.cgs)|*.cgs|All files (*.*)|*.*";
+			if(ofd.ShowDialog(this) == DialogResult.OK)
+			{
+				try
+				{
+					ReplaceSkin(Skin.Load(ofd.FileName), ofd.FileName);
+				}
+				catch(Exception exception)
+				{
+					// Skin.Load has logged the error.
+					Program.Alert(exception.Message);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Occurs when the Save button is selected.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">An <c>EventArgs</c> that contains the event data.</param>
+		private void saveToolStripButton_Click(object sender, EventArgs e)
+		{
+			this.skin.Save(null, this);
+		}
+
+		/// <summary>
+		/// Makes a new or opened skin the one shown and edited, and the file it belongs to the
+		/// user's skin file.
+		/// </summary>
+		/// <param name="newSkin">An instance of <c>Skin</c>, or null for a file that is no skin.</param>
+		/// <param name="path">The skin's file, or null for a skin not saved yet.</param>
+		private void ReplaceSkin(Skin newSkin, string path)
+		{
+			if(newSkin != null)
+			{
+				Skin oldSkin = this.skin;
+				this.propertyGrid.SelectedObject = null;
+				Program.Skin = newSkin;
+				this.Skin = newSkin;
+				Program.UserConfiguration.SkinFileName = path;
+				oldSkin.Dispose();
+			}
+		}
+
+		/// <summary>
+		/// Occurs when a Remove image menu item is selected.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">An <c>EventArgs</c> that contains the event data.</param>
+		private void removeImageToolStripMenuItem_Click(object sender, EventArgs e)
+		{
+			ImageNode node = this.treeView.SelectedNode as ImageNode;
+			if(node != null)
+			{
+				this.skin.Images.Remove(node.Image.Name);
+				node.Remove();
+			}
+		}
+
+		/// <summary>
+		/// Occurs when the Update item of an image node is selected.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">An <c>EventArgs</c> that contains the event data.</param>
+		private void updateImageNodeItem_Click(object sender, EventArgs e)
+		{
+			ImageNode node = this.treeView.SelectedNode as ImageNode;
+			OpenFileDialog ofd = new OpenFileDialog();
+			ofd.Filter = "PNG files (*.png)|*.png|JPG files (*.jpg)|*.jpg|All files (*.*)|*.*";
+			if(node != null && ofd.ShowDialog(this) == DialogResult.OK)
+			{
+				node.Image.Update(ofd.FileName);
+			}
+		}
+
+		/// <summary>
+		/// Occurs when the Export item of an image node is selected.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">An <c>EventArgs</c> that contains the event data.</param>
+		private void exportImageNodeItem_Click(object sender, EventArgs e)
+		{
+			ImageNode node = this.treeView.SelectedNode as ImageNode;
+			SaveFileDialog sfd = new SaveFileDialog();
+			sfd.Filter = "PNG files (*.png)|*.png";
+			if(node != null && sfd.ShowDialog(this) == DialogResult.OK)
+			{
+				node.Image.Save(sfd.FileName);
+			}
 		}
 
 		/// <summary>
