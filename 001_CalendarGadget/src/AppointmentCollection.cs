@@ -129,7 +129,7 @@ namespace CalendarGadget
 				foreach (Appointment newAppointment in newCollection)
 					{
 					// Contains matches by Identifier, the collection key, and not by title.
-					if (this.Contains(newAppointment))
+					if (this.Contains(newAppointment.Identifier))
 						{
 						string question = string.Format(CultureInfo.CurrentCulture, 
 							"Appointment Book already has an Appointment Group named {0}. " +

@@ -265,7 +265,8 @@ namespace CalendarGadget {
                     RepeatEvery(true);
                     unitsLabel.Text = Properties.Resources.AppointmentDialogMonths;
                     RepeatOffset(false);
-                    WeekdayCheckBoxes(false);
+                    // A week of month recurrence falls on the checked weekdays.
+                    WeekdayCheckBoxes(appointment.Recurrence.Pattern == Pattern.WeekOfMonth);
                     monthlyComboBox.Visible = true;
                     RepeatUntil(true);
                     break;
@@ -527,7 +528,8 @@ namespace CalendarGadget {
                 this.repeatUpDown2.Enabled = true;
                 this.untilDateTimePicker.Enabled = false;
             } else if (this.untilRadioButton.Checked) {
-                this.appointment.Recurrence.End = this.untilDateTimePicker.Value;
+                // The whole end day counts, whatever time of day the picker holds.
+                this.appointment.Recurrence.End = this.untilDateTimePicker.Value.Date.AddDays(1).AddTicks(-1);
                 appointment.Recurrence.Iterate = 0;
                 this.repeatUpDown2.Enabled = false;
                 this.untilDateTimePicker.Enabled = true;

@@ -160,10 +160,11 @@ namespace CalendarGadget
 					// An interval of zero or less gives no dates instead of looping forever.
 					if (interval > 0)
 					{
-						// Steps from 1 January of the year, not from start, so the interval phase
-						// restarts every year.
+						// Steps from the first day of the year that lies whole intervals from start,
+						// so start itself is an occurrence.
 						curDate = new DateTime(year, 1, 1, start.Hour, start.Minute, start.Second);
-						do
+						curDate = curDate.AddDays(((start.Date - curDate.Date).Days % interval + interval) % interval);
+						while (curDate.Year == year)
 						{
 							if (curDate >= start && curDate <= end)
 							{
@@ -171,16 +172,12 @@ namespace CalendarGadget
 							}
 							curDate = curDate.AddDays(interval);
 						}
-						while (curDate.Year == year);
 					}
 					break;
 
 				case Pattern.Weekly:
 					if (interval > 0)
 					{
-						// curDate is not reset between weekdays, so each selected weekday after
-						// the first continues from where the previous one stopped.
-						curDate = start;
 						int offsetDays = interval * 7;
 
 						// Search over each of the selected weekdays.
@@ -191,6 +188,9 @@ namespace CalendarGadget
 							{
 								continue;
 							}
+
+							// Each selected weekday starts on its first day on or after start.
+							curDate = start.AddDays((i - (int)start.DayOfWeek + 7) % 7);
 
 							// Move the start date up to the start of the year.
 							while (curDate.Year < year)
@@ -237,13 +237,12 @@ namespace CalendarGadget
 				case Pattern.WeekOfMonth:
 					if (interval > 0)
 					{
-						curDate = start;
-
 						for (int i = 0; i < 7; i++)
 						{
 							if (weekdays[i])
 							{
 								System.DayOfWeek weekday = (System.DayOfWeek)i;
+								curDate = start;
 
 								// Move the start date up to the start of the year.
 								while (curDate.Year < year)
@@ -258,8 +257,9 @@ namespace CalendarGadget
 
 								while (curDate.Year == year)
 								{
+									// The occurrence keeps the time of day of start.
 									curDate = DateComputations.NthWeekday(week, weekday,
-																curDate.Month, curDate.Year);
+																curDate.Month, curDate.Year).Add(start.TimeOfDay);
 
 									if (start <= curDate && curDate <= end)
 									{
