@@ -339,6 +339,7 @@ namespace CalendarGadget
 			this.treeView.Name = "treeView";
 			this.treeView.ShowRootLines = false;
 			this.treeView.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeView_AfterSelect);
+			this.treeView.NodeMouseClick += new System.Windows.Forms.TreeNodeMouseClickEventHandler(this.treeView_NodeMouseClick);
 			// 
 			// buttonOk
 			// 
@@ -443,10 +444,11 @@ namespace CalendarGadget
 					this.Size = size;
 				}
 			}
-			// The notice window is shown while editing so its controls can be seen. OnClosing
-			// hides it again.
-			Program.Notice.Show();
+			// base.OnLoad adds the editor to Application.OpenForms, so SkinEdit() is true when the
+			// notice window is shown after it: it stands still while editing so its controls can
+			// be seen. OnClosing hides it again.
 			base.OnLoad(e);
+			Program.Notice.Show();
 		}
 
 		/// <summary>
@@ -645,6 +647,18 @@ namespace CalendarGadget
 				this.skin.ActiveControl = null;
 				this.propertyGrid.SelectedObject = null;
 			}
+		}
+
+		/// <summary>
+		/// Occurs when a tree node is clicked with any mouse button.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">A <c>TreeNodeMouseClickEventArgs</c> that contains the event data.</param>
+		private void treeView_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
+		{
+			// A right click does not select a node by itself, and the image node menu acts on
+			// the selected node.
+			this.treeView.SelectedNode = e.Node;
 		}
 
 		/// <summary>
@@ -1112,6 +1126,10 @@ namespace CalendarGadget
 			{
 				Skin oldSkin = this.skin;
 				this.propertyGrid.SelectedObject = null;
+				// The nodes and controls these hold belong to the old skin, which is disposed below.
+				this.currentControl = null;
+				this.copyControl = null;
+				this.targetNode = null;
 				Program.Skin = newSkin;
 				this.Skin = newSkin;
 				Program.UserConfiguration.SkinFileName = path;

@@ -1,6 +1,8 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using CalendarGadget;
 using Xunit;
 
@@ -25,6 +27,69 @@ namespace CalendarGadget.Tests
                 loaded.Calendar.Controls.Select(control => control.GetType().Name + control.OnClickCommand + control.Location));
             Assert.Equal(skin.Images["Background"].Image.Size, loaded.Images["Background"].Image.Size);
             Assert.Equal("Background", loaded.Notice.BackgroundImage.ImageName);
+        }
+
+        [Fact]
+        public void HitTestFindsTheTopmostVisibleControlUnderThePoint()
+        {
+            Gadget.Start();
+            using (Skinlet skinlet = new Skinlet("Calendar"))
+            {
+                TextControl below = new TextControl { Location = new Point(0, 0), Size = new Size(100, 100) };
+                DayControl above = new DayControl { Location = new Point(50, 50), Size = new Size(100, 100) };
+                skinlet.Controls.Add(below);
+                skinlet.Controls.Add(above);
+                Assert.Same(above, skinlet.HitTest(new Point(60, 60)));
+                Assert.Same(below, skinlet.HitTest(new Point(40, 40)));
+                Assert.Null(skinlet.HitTest(new Point(200, 200)));
+                above.Visible = false;
+                Assert.Same(below, skinlet.HitTest(new Point(60, 60)));
+            }
+        }
+
+        [Fact]
+        public void ASkinFileWithoutBackgroundsLoadsAsNull()
+        {
+            Gadget.Start();
+            string fileName = Program.UserConfiguration.SkinFileName;
+            string path = Path.Combine(Gadget.DataFolder, "nobackground.cgs");
+            using (Skin skin = new Skin())
+                Assert.True(skin.Save(path, null));
+            Program.UserConfiguration.SkinFileName = fileName;
+            Assert.Null(Skin.Load(path));
+        }
+
+        [Fact]
+        public void SaveToAMissingFolderAlerts()
+        {
+            Gadget.Start();
+            bool saved = true;
+            var alerts = Gadget.WithDialogs(() => saved = Skin.DefaultSkin().Save("/nonexistent/folder/x.cgs", null),
+                Gadget.Answer(DialogResult.OK));
+            Assert.False(saved);
+            Assert.StartsWith("Calendar Gadget", Assert.Single(alerts));
+        }
+
+        [Fact]
+        public void ExportWithAnInvalidSkinNameAlertsAndWritesNothing()
+        {
+            Gadget.Start();
+            string folder = Path.Combine(Gadget.DataFolder, "export");
+            string desktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+            Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", Path.Combine(folder, "Desktop"));
+            try
+            {
+                using (Skin skin = Skin.DefaultSkin())
+                {
+                    skin.Name = "..";
+                    Assert.StartsWith("Calendar Gadget", Assert.Single(Gadget.WithDialogs(skin.ExportImages, Gadget.Answer(DialogResult.OK))));
+                }
+                Assert.False(File.Exists(Path.Combine(folder, "Background")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+            }
         }
     }
 }
