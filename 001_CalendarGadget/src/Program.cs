@@ -30,8 +30,9 @@ namespace CalendarGadget {
         [STAThread]
         public static void Main() {
             Initialize();
-            // A second launch exits at once; this copy brings its face to the front.
-            SingleInstanceApplication.Run(Calendar, (sender, e) => Calendar.Activate());
+            // A second launch exits at once; this copy brings its face to the front (raised as
+            // well as activated, since under X11 Activate only asks a window manager).
+            SingleInstanceApplication.Run(Calendar, (sender, e) => { Calendar.BringToFront(); Calendar.Activate(); });
             UserConfiguration.Save();
         }
 

@@ -123,7 +123,9 @@ namespace CalendarGadget {
             ControlBase control = Skinlet.HitTest(hoverPoint);
             string text = control == null ? String.Empty : control.GetTooltip(hoverPoint);
             if (!String.IsNullOrEmpty(text)) {
-                toolTip.Show(text, this, hoverPoint.X, hoverPoint.Y + Cursor.Size.Height / 2);
+                // Below the pointer: a tip under it would take the mouse from the face and be
+                // hidden at once (Mono gives a form's Cursor.Size as 0x0).
+                toolTip.Show(text, this, hoverPoint.X, hoverPoint.Y + SystemInformation.CursorSize.Height / 2);
             }
         }
 
