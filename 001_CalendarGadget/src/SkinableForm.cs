@@ -9,7 +9,7 @@ namespace CalendarGadget {
     /// and resized while the skin editor is open.
     /// </summary>
     public abstract class SkinableForm : LayeredForm {
-        private readonly ToolTip toolTip = new ToolTip();
+        private ToolTip toolTip = new ToolTip();
         private readonly Timer hoverTimer = new Timer();
         private Point hoverPoint;
         private ControlBase dragControl;
@@ -123,6 +123,10 @@ namespace CalendarGadget {
             ControlBase control = Skinlet.HitTest(hoverPoint);
             string text = control == null ? String.Empty : control.GetTooltip(hoverPoint);
             if (!String.IsNullOrEmpty(text)) {
+                // Mono maps a tip's window again where it lies in the stacking order, so once the
+                // face has been raised an old tip stays under it; a new tip opens on top.
+                toolTip.Dispose();
+                toolTip = new ToolTip();
                 // Below the pointer: a tip under it would take the mouse from the face and be
                 // hidden at once (Mono gives a form's Cursor.Size as 0x0).
                 toolTip.Show(text, this, hoverPoint.X, hoverPoint.Y + SystemInformation.CursorSize.Height / 2);

@@ -188,10 +188,14 @@ namespace CalendarGadget.Tests
                 Program.ActiveDate = new DateTime(2026, 1, 15);
                 using (Bitmap shot = Gadget.Capture(Program.Calendar))
                     Assert.False(Gadget.HasInk(shot, below));
-                Mouse(OnFace(277, 197));
-                Pump(1500);
-                using (Bitmap shot = Gadget.Capture(Program.Calendar))
-                    Assert.True(Gadget.HasInk(shot, below));
+                // Again once the face was raised above the first tip (as a second launch does).
+                for (int time = 0; time < 2; time++, Program.Calendar.BringToFront(), Away())
+                {
+                    Mouse(OnFace(276 + time, 197));
+                    Pump(1500);
+                    using (Bitmap shot = Gadget.Capture(Program.Calendar))
+                        Assert.True(Gadget.HasInk(shot, below));
+                }
             }
             finally
             {
@@ -254,7 +258,7 @@ namespace CalendarGadget.Tests
                     using (Bitmap after = Gadget.Capture(Program.Calendar))
                     {
                         Assert.True(Gadget.HasInk(before, bounds));
-                        Assert.True(Enumerable.Range(0, 50 * 50).Any(i => before.GetPixel(i % 50, 190 + i / 50) != after.GetPixel(i % 50, 190 + i / 50)));
+                        Assert.Contains(Enumerable.Range(0, 50 * 50), i => before.GetPixel(i % 50, 190 + i / 50) != after.GetPixel(i % 50, 190 + i / 50));
                     }
                 }
                 finally
