@@ -282,8 +282,8 @@ namespace CalendarGadget.Tests
         }
 
         /// <summary>
-        /// Starts CalendarGadget.exe with its own user folder, whose skin's ">" is Exit. This
-        /// program's face, which opened in the middle too, is moved to the corner.
+        /// Starts CalendarGadget.exe with its own user folder, whose skin's ">" is Exit; its face
+        /// opens in the middle, away from this program's face in the corner.
         /// </summary>
         private static Process Launch()
         {
@@ -302,7 +302,6 @@ namespace CalendarGadget.Tests
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + typeof(Program).Assembly.Location + "\"");
             start.UseShellExecute = false;
             start.EnvironmentVariables["XDG_CONFIG_HOME"] = folder;
-            Program.Calendar.Location = Point.Empty;
             return Process.Start(start);
         }
 
@@ -310,7 +309,6 @@ namespace CalendarGadget.Tests
         public void SecondLaunchExitsAndBringsTheFirstFaceToTheFront()
         {
             Gadget.Start();
-            Point home = Program.Calendar.Location;
             using (Form cover = new Form { FormBorderStyle = FormBorderStyle.None, StartPosition = FormStartPosition.Manual, BackColor = Color.White })
             using (Process first = Launch())
             {
@@ -333,7 +331,6 @@ namespace CalendarGadget.Tests
                     if (!first.HasExited)
                         first.Kill();
                     first.WaitForExit();
-                    Program.Calendar.Location = home;
                 }
             }
         }
@@ -342,7 +339,6 @@ namespace CalendarGadget.Tests
         public void ExitOnAControlEndsTheProgram()
         {
             Gadget.Start();
-            Point home = Program.Calendar.Location;
             using (Process gadget = Launch())
             {
                 try
@@ -357,7 +353,6 @@ namespace CalendarGadget.Tests
                     Away();
                     if (!gadget.HasExited)
                         gadget.Kill();
-                    Program.Calendar.Location = home;
                 }
             }
         }

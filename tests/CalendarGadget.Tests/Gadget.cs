@@ -7,8 +7,6 @@ using System.Windows.Forms;
 using CalendarGadget;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace CalendarGadget.Tests
 {
     /// <summary>
@@ -26,6 +24,8 @@ namespace CalendarGadget.Tests
             Directory.CreateDirectory(DataFolder);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", DataFolder);
             Program.Initialize();
+            // A centred face is placed after it is shown, and under Mono that move can be lost.
+            Program.Calendar.StartPosition = FormStartPosition.Manual;
             Program.Calendar.Location = new Point(0, 0);
             Program.Calendar.Show();
         }
