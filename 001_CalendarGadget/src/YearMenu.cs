@@ -63,9 +63,10 @@ namespace CalendarGadget
 			for (; topCentury <= centerYear; topCentury += 100)
 			{
 			}
-			// Example: centerYear 2024 lists 2040 through 2100, since the empty loop above moved
-			// topCentury to the first century past centerYear.
-			for (yr = centerYear + 10 - (centerYear % 10) + 10; yr <= topCentury; yr += 10)
+			// Decades start after the last central year, centerYear+4. Example: centerYear 2024
+			// lists 2030 through 2100, since the empty loop above moved topCentury to the first
+			// century past centerYear.
+			for (yr = (centerYear + 4) / 10 * 10 + 10; yr <= topCentury; yr += 10)
 			{
 				this.Items.Add(yr.ToString(CultureInfo.CurrentCulture));
 			}

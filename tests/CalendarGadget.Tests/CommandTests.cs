@@ -62,6 +62,7 @@ namespace CalendarGadget.Tests
                 Assert.Equal(lastDecade, years.Last());
                 Assert.Contains(string.Join(" ", Enumerable.Range(year - 5, 10)), string.Join(" ", years));
                 Assert.All(years.Where(y => y < year - 5 || y >= year + 5), y => Assert.Equal(0, y % 10));
+                Assert.All(Enumerable.Range(0, (lastDecade - firstDecade) / 10 + 1), decade => Assert.Contains(firstDecade + decade * 10, years));
             }
             finally
             {
