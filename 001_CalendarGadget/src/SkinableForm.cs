@@ -36,6 +36,10 @@ namespace CalendarGadget {
         public void ApplySkin() {
             Skinlet skinlet = Skinlet;
             Image background = Program.Skin.GetImage(skinlet.BackgroundImage.ImageName);
+            // A face whose background image was taken out of the skin keeps what it shows.
+            if (background == null) {
+                return;
+            }
             using (var bitmap = new Bitmap(background.Width, background.Height, PixelFormat.Format32bppArgb))
             using (var graphics = Graphics.FromImage(bitmap)) {
                 // The background covers the whole face whatever bounds it was given.

@@ -353,6 +353,11 @@ namespace CalendarGadget.Tests
                 menu["removeImageNodeItem"].PerformClick();
                 Assert.False(Program.Skin.Images.Contains("red.png"));
                 Assert.DoesNotContain(node, Group(editor, 2).Nodes.Cast<TreeNode>());
+
+                // Without its background image a face keeps what it shows.
+                Tree(editor).SelectedNode = Group(editor, 2).Nodes.OfType<ImageNode>().Single(item => item.Text == "Background");
+                Click(editor, "removeImageToolStripMenuItem");
+                Assert.False(Program.Skin.Images.Contains("Background"));
             }
             finally
             {
