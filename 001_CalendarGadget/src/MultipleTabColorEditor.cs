@@ -1,8 +1,5 @@
 using System;
-using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Design;
-using System.Security.Permissions;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 
@@ -12,51 +9,35 @@ namespace CalendarGadget
     /// Defines a <see cref="System.Drawing.Design.UITypeEditor"/> for selecting a
     /// <see cref="System.Drawing.Color"/> from tabs of named and system colours.
     /// </summary>
-    internal class MultipleTabColorEditor : UITypeEditor
+    internal class MultipleTabColorEditor : DropDownEditor
     {
-        [PermissionSet(SecurityAction.LinkDemand, Name = "FullTrust")]
-        public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
+        protected override object EditValue(IWindowsFormsEditorService wfes, object value)
         {
-            return UITypeEditorEditStyle.DropDown;
-        }
-
-        [PermissionSet(SecurityAction.LinkDemand, Name = "FullTrust")]
-        public override object EditValue(ITypeDescriptorContext context,
-            IServiceProvider provider, object value)
-        {
-            if (provider == null)
-                throw new ArgumentNullException("provider", typeof(MultipleTabColorEditor).Name);
             if (value == null)
                 throw new ArgumentNullException("value", typeof(MultipleTabColorEditor).Name);
 
-            IWindowsFormsEditorService wfes = provider.GetService(typeof(IWindowsFormsEditorService))
-                as IWindowsFormsEditorService;
-            if (wfes != null)
+            ColorsListBox namedColors = new NamedColorsListBox();
+            ColorsListBox systemColors = new ColorsListBox();
+            systemColors.Items.AddRange(ColorsProvider.GetSystemColors());
+            TabControl tabs = new TabControl();
+            tabs.Size = new Size(210, 260);
+            foreach (ColorsListBox list in new ColorsListBox[] { namedColors, systemColors })
             {
-                ColorsListBox namedColors = new NamedColorsListBox();
-                ColorsListBox systemColors = new ColorsListBox();
-                systemColors.Items.AddRange(ColorsProvider.GetSystemColors());
-                TabControl tabs = new TabControl();
-                tabs.Size = new Size(210, 260);
-                foreach (ColorsListBox list in new ColorsListBox[] { namedColors, systemColors })
+                TabPage page = new TabPage(list == namedColors ? "Named" : "System");
+                list.Dock = DockStyle.Fill;
+                // A click on a colour makes it the value and closes the drop-down; closing it any
+                // other way keeps the original value.
+                list.ColorSelected += (sender, args) =>
                 {
-                    TabPage page = new TabPage(list == namedColors ? "Named" : "System");
-                    list.Dock = DockStyle.Fill;
-                    // A click on a colour makes it the value and closes the drop-down; closing it
-                    // any other way keeps the original value.
-                    list.ColorSelected += (sender, args) =>
-                    {
-                        value = args.Color;
-                        wfes.CloseDropDown();
-                    };
-                    page.Controls.Add(list);
-                    tabs.TabPages.Add(page);
-                }
-
-                wfes.DropDownControl(tabs);
-                tabs.Dispose();
+                    value = args.Color;
+                    wfes.CloseDropDown();
+                };
+                page.Controls.Add(list);
+                tabs.TabPages.Add(page);
             }
 
+            wfes.DropDownControl(tabs);
+            tabs.Dispose();
             return value;
         }
     }
