@@ -15,7 +15,7 @@ namespace CalendarGadget
 		private bool disposed;
 		private string name;
 		private BackgroundControl backgroundImage;
-		private ControlCollection controls = new ControlCollection();
+		private ControlCollection controls;
 
 		#endregion
 
@@ -34,14 +34,13 @@ namespace CalendarGadget
 		/// Initializes a face for serialization.
 		/// </summary>
 		public Skinlet()
+			: this(null, new ControlCollection())
 		{
-			controls.ControlChanged += ChangedHandler;
 		}
 
 		public Skinlet(string name)
-			: this()
+			: this(name, new ControlCollection())
 		{
-			this.name = name;
 		}
 
 		/// <summary>
@@ -49,16 +48,19 @@ namespace CalendarGadget
 		/// </summary>
 		/// <param name="right">Source</param>
 		private Skinlet(Skinlet right)
-			: this(right.name)
+			: this(right.name, (ControlCollection)right.controls.Clone())
 		{
 			if (right.backgroundImage != null)
 			{
 				BackgroundImage = (BackgroundControl)right.backgroundImage.Clone();
 			}
-			foreach (ControlBase control in right.controls)
-			{
-				controls.Add((ControlBase)control.Clone());
-			}
+		}
+
+		private Skinlet(string name, ControlCollection controls)
+		{
+			this.name = name;
+			this.controls = controls;
+			this.controls.ControlChanged += ChangedHandler;
 		}
 
 		#endregion Constructors
