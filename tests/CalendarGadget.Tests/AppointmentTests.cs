@@ -170,7 +170,7 @@ namespace CalendarGadget.Tests
             {
                 List<string> texts = Gadget.WithDialogs(() => Program.Appointments.ImportAppointmentsDialog(Program.Calendar), form =>
                 {
-                    List<Control> controls = All(form).ToList();
+                    List<Control> controls = Gadget.Descendants(form).ToList();
                     Button open = controls.OfType<Button>().FirstOrDefault(button => button.Text.Contains("Open"));
                     if (open == null)
                     {
@@ -207,11 +207,11 @@ namespace CalendarGadget.Tests
                 Program.Calendar.ShowDueReminders(now);
                 Assert.True(Program.Notice.Visible);
                 int bottom = Screen.PrimaryScreen.WorkingArea.Bottom;
-                Assert.True(Pump(() => Program.Notice.Bottom <= bottom, 5000));
+                Assert.True(Gadget.Pump(() => Program.Notice.Bottom <= bottom, 5000));
                 DateTime up = DateTime.UtcNow;
-                Assert.True(Pump(() => Program.Notice.Bottom > bottom, 8000));
+                Assert.True(Gadget.Pump(() => Program.Notice.Bottom > bottom, 8000));
                 Assert.InRange((DateTime.UtcNow - up).TotalSeconds, 4.5, 6.5);
-                Assert.True(Pump(() => !Program.Notice.Visible, 5000));
+                Assert.True(Gadget.Pump(() => !Program.Notice.Visible, 5000));
             }
             finally
             {
@@ -253,11 +253,6 @@ namespace CalendarGadget.Tests
             return (T)form.Controls.Find(name, true).Single();
         }
 
-        private static IEnumerable<Control> All(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(All(child)));
-        }
-
         /// <summary>
         /// Clicks an item of the appointment menu. Mono's PerformClick does not raise the menu's
         /// ItemClicked (only a mouse release does), so the menu raises it as a click would.
@@ -273,17 +268,6 @@ namespace CalendarGadget.Tests
         {
             using (Bitmap shot = Gadget.Capture(Program.Calendar))
                 return Enumerable.Range(-12, 24).SelectMany(y => Enumerable.Range(-15, 30).Select(x => shot.GetPixel(centre.X + x, centre.Y + y))).ToArray();
-        }
-
-        private static bool Pump(Func<bool> done, int milliseconds)
-        {
-            DateTime end = DateTime.UtcNow.AddMilliseconds(milliseconds);
-            while (!done() && DateTime.UtcNow < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-            return done();
         }
 
         /// <summary>

@@ -5,7 +5,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Threading;
 using System.Windows.Forms;
 using CalendarGadget;
 using Xunit;
@@ -102,16 +101,12 @@ namespace CalendarGadget.Tests
 
         private static void Pump(int milliseconds)
         {
-            for (DateTime end = DateTime.Now.AddMilliseconds(milliseconds); DateTime.Now < end; Thread.Sleep(20))
-                Application.DoEvents();
+            Gadget.Pump(() => false, milliseconds);
         }
 
         private static bool Until(Func<bool> condition)
         {
-            for (DateTime end = DateTime.Now.AddSeconds(30); DateTime.Now < end; Pump(100))
-                if (condition())
-                    return true;
-            return false;
+            return Gadget.Pump(condition, 30000);
         }
 
         private static float Brightness(Point screen)

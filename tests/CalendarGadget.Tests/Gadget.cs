@@ -63,7 +63,30 @@ namespace CalendarGadget.Tests
         /// </summary>
         internal static string Text(Control control)
         {
-            return control.Text + " " + string.Join(" ", control.Controls.Cast<Control>().Select(Text));
+            return control.Text + " " + string.Join(" ", Descendants(control).Select(child => child.Text));
+        }
+
+        /// <summary>
+        /// The controls of a window, and theirs, at every depth.
+        /// </summary>
+        internal static Control[] Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child))).ToArray();
+        }
+
+        /// <summary>
+        /// Handles the windows' events until the condition holds or the time is up, and tells
+        /// whether it holds.
+        /// </summary>
+        internal static bool Pump(Func<bool> done, int milliseconds)
+        {
+            DateTime end = DateTime.UtcNow.AddMilliseconds(milliseconds);
+            while (!done() && DateTime.UtcNow < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+            return done();
         }
 
         /// <summary>

@@ -67,20 +67,15 @@ namespace CalendarGadget.Tests
         {
             return form =>
             {
-                Button button = Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save");
+                Button button = Gadget.Descendants(form).OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == "Open" || b.Text.Replace("&", "") == "Save");
                 if (button == null)
                 {
                     form.DialogResult = DialogResult.OK;
                     return;
                 }
-                Descendants(form).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                Gadget.Descendants(form).OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 button.PerformClick();
             };
-        }
-
-        private static Control[] Descendants(Control control)
-        {
-            return control.Controls.Cast<Control>().SelectMany(child => new[] { child }.Concat(Descendants(child))).ToArray();
         }
 
         private static string TempFile(string name)
