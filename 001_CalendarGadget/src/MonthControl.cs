@@ -788,7 +788,7 @@ namespace CalendarGadget
 					else
 						{
 						Image image2 = image; // we might want to change the day image under certain circumstances
-						if (i == day) // current day
+						if (i == day && imageToday != null) // current day
 							image2 = imageToday;
 						
 						this.DrawCell(graphics, image2, i);
@@ -831,13 +831,16 @@ namespace CalendarGadget
 						position = new Point((day % 7) * this.cellSize.Width, (day / 7) * this.cellSize.Height);
 						// The first condition repeats the case label. A sixth row (index 35 to 41)
 						// is folded into the bottom half of row 4 with half height, so a month
-						// fits in five rows. Example: with the 1st on a Friday (5), day 31 becomes
-						// index 35 and sits at y = 80 - 10 = 70, height 10.
+						// fits in five rows, and the day above it keeps the top half. Example: with
+						// the 1st on a Friday (5), day 31 becomes index 35 and sits at
+						// y = 100 - 10 = 90, height 10.
 						if (this.monthStyle == MonthControlStyle.SevenByFive && (day / 7) == 5)
 							{
 							position.Y -= this.cellSize.Height / 2;
 							size.Height /= 2;
 							}
+						else if ((day / 7) == 4 && day + 7 < (int)DateComputations.FirstDayofMonth(this.Date).DayOfWeek + DateComputations.GetDaysInMonth(this.Date))
+							size.Height /= 2;
 						break;
 				case MonthControlStyle.Horizontal:
 						// Linear layouts start at the left or top edge with no weekday offset.

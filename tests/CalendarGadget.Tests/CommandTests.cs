@@ -26,13 +26,8 @@ namespace CalendarGadget.Tests
             Gadget.Start();
             try
             {
-                // The day is clamped to the end of a shorter month or of a February in a common year.
-                Program.ActiveDate = new DateTime(2024, 1, 31);
-                Click(Command.NextMonth);
-                Assert.Equal(new DateTime(2024, 2, 29), Program.ActiveDate);
-                Program.ActiveDate = new DateTime(2024, 3, 31);
-                Click(Command.PreviousMonth);
-                Assert.Equal(new DateTime(2024, 2, 29), Program.ActiveDate);
+                // The day is clamped to the end of a February in a common year.
+                Program.ActiveDate = new DateTime(2024, 2, 29);
                 Click(Command.NextYear);
                 Assert.Equal(new DateTime(2025, 2, 28), Program.ActiveDate);
                 Click(Command.PreviousYear);

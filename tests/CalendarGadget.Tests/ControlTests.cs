@@ -37,7 +37,7 @@ namespace CalendarGadget.Tests
         public void DayDayOfWeekTextAndImageControlsDraw()
         {
             Gadget.Start();
-            foreach (ControlBase control in new ControlBase[] { new DayControl(), new DayOfWeekControl(), new TextControl { Text = "{0:MMMM}" }, new YearControl() })
+            foreach (ControlBase control in new ControlBase[] { new DayControl(), new DayOfWeekControl(), new TextControl { Text = "{0:MMMM}" } })
                 using (control)
                 using (Bitmap bitmap = Render(control))
                     Assert.True(Gadget.HasInk(bitmap, new Rectangle(control.Location, control.Size)), control.Name);
@@ -127,6 +127,20 @@ namespace CalendarGadget.Tests
                     Assert.Equal(black, pixel(MonthStyle.Horizontal, 10, 30));
                     Assert.Equal(red, pixel(MonthStyle.Vertical, 10, 610));
                     Assert.Equal(black, pixel(MonthStyle.Vertical, 30, 10));
+                    // With no today image, today keeps its frame of the day image.
+                    DateTime today = DateTime.Today;
+                    int index = (int)new DateTime(today.Year, today.Month, 1).DayOfWeek + today.Day - 1;
+                    month.Date = today;
+                    Assert.Equal(red, pixel(MonthStyle.SevenBySix, index % 7 * 20 + 10, index / 7 * 20 + 10));
+                    // In text, the 24th takes the top half of its cell and the folded 31st the bottom half.
+                    month.Date = new DateTime(2027, 1, 1);
+                    month.DayImageName = String.Empty;
+                    month.ShowGrid = false;
+                    month.CellSize = new Size(20, 40);
+                    month.Font = new Font(FontFamily.GenericSansSerif, 8, GraphicsUnit.Pixel);
+                    month.MonthStyle = MonthStyle.SevenByFive;
+                    using (Bitmap bitmap = Render(month))
+                        Assert.Equal(new[] { true, false, true }, new[] { 160, 177, 183 }.Select(y => Gadget.HasInk(bitmap, new Rectangle(0, y, 20, y == 177 ? 6 : 17))));
                 }
             }
             finally

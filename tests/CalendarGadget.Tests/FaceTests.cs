@@ -178,6 +178,7 @@ namespace CalendarGadget.Tests
             Gadget.Start();
             // January 2026 ends on a Saturday in the fifth row, so the sixth row is empty.
             Rectangle below = new Rectangle(280, 214, 60, 12);
+            MonthControl month = Program.Skin.Calendar.Controls.OfType<MonthControl>().Single();
             try
             {
                 Program.ActiveDate = new DateTime(2026, 1, 15);
@@ -191,9 +192,18 @@ namespace CalendarGadget.Tests
                     using (Bitmap shot = Gadget.Capture(Program.Calendar))
                         Assert.True(Gadget.HasInk(shot, below));
                 }
+                // Five rows: January 2027's 31st is folded under the 24th, and each shows its own day.
+                month.MonthStyle = MonthControl.MonthControlStyle.SevenByFive;
+                Program.ActiveDate = new DateTime(2027, 1, 15);
+                foreach (int day in new[] { 24, 31 })
+                {
+                    Point point = new Point(60, day == 24 ? 190 : 205);
+                    Assert.StartsWith(new DateTime(2027, 1, day).ToString("D"), Program.Calendar.Skinlet.HitTest(point).GetTooltip(point));
+                }
             }
             finally
             {
+                month.MonthStyle = MonthControl.MonthControlStyle.SevenBySix;
                 Away();
                 Program.ActiveDate = DateTime.Today;
             }

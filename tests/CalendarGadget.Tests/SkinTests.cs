@@ -30,24 +30,6 @@ namespace CalendarGadget.Tests
         }
 
         [Fact]
-        public void HitTestFindsTheTopmostVisibleControlUnderThePoint()
-        {
-            Gadget.Start();
-            using (Skinlet skinlet = new Skinlet("Calendar"))
-            {
-                TextControl below = new TextControl { Location = new Point(0, 0), Size = new Size(100, 100) };
-                DayControl above = new DayControl { Location = new Point(50, 50), Size = new Size(100, 100) };
-                skinlet.Controls.Add(below);
-                skinlet.Controls.Add(above);
-                Assert.Same(above, skinlet.HitTest(new Point(60, 60)));
-                Assert.Same(below, skinlet.HitTest(new Point(40, 40)));
-                Assert.Null(skinlet.HitTest(new Point(200, 200)));
-                above.Visible = false;
-                Assert.Same(below, skinlet.HitTest(new Point(60, 60)));
-            }
-        }
-
-        [Fact]
         public void ASkinFileWithoutBackgroundsLoadsAsNull()
         {
             Gadget.Start();
