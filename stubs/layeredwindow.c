@@ -32,8 +32,18 @@ typedef struct Layer { Window parent, child; struct Layer *next; } Layer;
 static Display *display;
 static Layer *layers;
 
-/* No key is ever reported as down, so LayeredForm never answers HTCAPTION. */
-short GetAsyncKeyState(int vKey) { (void)vKey; return 0; }
+/* Virtual key 1 (the left mouse button, the only key LayeredForm asks about) is read from the
+ * X pointer's button 1; the high bit is set while it is down. Other keys read as up. */
+short GetAsyncKeyState(int vKey)
+{
+    Window root, child;
+    int rootX, rootY, x, y;
+    unsigned int mask = 0;
+    if (vKey != 1) return 0;
+    if (!display && !(display = XOpenDisplay(NULL))) return 0;
+    XQueryPointer(display, DefaultRootWindow(display), &root, &child, &rootX, &rootY, &x, &y, &mask);
+    return (mask & Button1Mask) ? (short)0x8000 : 0;
+}
 
 void *GetDC(void *hWnd) { (void)hWnd; return calloc(1, sizeof(DC)); }
 
