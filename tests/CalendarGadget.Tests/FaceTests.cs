@@ -197,7 +197,7 @@ namespace CalendarGadget.Tests
                 Program.ActiveDate = new DateTime(2027, 1, 15);
                 foreach (int day in new[] { 24, 31 })
                 {
-                    Point point = new Point(60, day == 24 ? 190 : 205);
+                    Point point = new Point(Cell(0, 4).X + 10, day == 24 ? Cell(0, 4).Top + 5 : Cell(0, 4).Bottom - 5);
                     Assert.StartsWith(new DateTime(2027, 1, day).ToString("D"), Program.Calendar.Skinlet.HitTest(point).GetTooltip(point));
                 }
             }
