@@ -140,10 +140,31 @@ namespace CalendarGadget
 		/// <summary>
 		/// Returns occurrences in the given year between the appointment start and End; the Weekly
 		/// and WeekOfMonth patterns list weekday by weekday, so dates are not sorted overall.
+		/// A nonzero Iterate ends the recurrence on that occurrence counted from start, so the
+		/// years from start to this one are counted in date order.
 		/// </summary>
 		public DateTime[] GetDates(Appointment appointment, int year)
 		{
+			DateTime until = end;
+			for (int countYear = appointment.Start.Year, count = 0; iterate != 0 && countYear <= year && count < iterate; countYear++)
+			{
+				DateTime[] earlier = GetDates(appointment, countYear, end);
+				Array.Sort(earlier);
+				if (count + earlier.Length >= iterate)
+				{
+					until = earlier[iterate - count - 1];
+				}
+				count += earlier.Length;
+			}
+			return GetDates(appointment, year, until);
+		}
+
+		private DateTime[] GetDates(Appointment appointment, int year, DateTime until)
+		{
 			DateTime curDate;
+			// The k-th monthly or yearly occurrence is start plus k intervals, so a day that a
+			// short month cuts back comes back in longer months and leap years.
+			int step = 0;
 			DateTime start = appointment.Start;
 			List<DateTime> dates = new List<DateTime>();
 			switch (pattern)
@@ -166,7 +187,7 @@ namespace CalendarGadget
 						curDate = curDate.AddDays(((start.Date - curDate.Date).Days % interval + interval) % interval);
 						while (curDate.Year == year)
 						{
-							if (curDate >= start && curDate <= end)
+							if (curDate >= start && curDate <= until)
 							{
 								dates.Add(curDate);
 							}
@@ -202,7 +223,7 @@ namespace CalendarGadget
 							while (curDate.Year == year)
 							{
 								// If the date results in an appointment within the start and end range.
-								if (start <= curDate && curDate <= end)
+								if (start <= curDate && curDate <= until)
 								{
 									dates.Add(curDate);
 								}
@@ -220,17 +241,17 @@ namespace CalendarGadget
 						// Move the start date up to the start of the year.
 						while (curDate.Year < year)
 						{
-							curDate = curDate.AddMonths(interval);
+							curDate = start.AddMonths(++step * interval);
 						}
 
 						while (curDate.Year == year)
 						{
-							if (start <= curDate && curDate <= end)
+							if (start <= curDate && curDate <= until)
 							{
 								dates.Add(curDate);
 							}
 
-							curDate = curDate.AddMonths(interval);
+							curDate = start.AddMonths(++step * interval);
 						}
 					}
 					break;
@@ -261,7 +282,7 @@ namespace CalendarGadget
 									curDate = DateComputations.NthWeekday(week, weekday,
 																curDate.Month, curDate.Year).Add(start.TimeOfDay);
 
-									if (start <= curDate && curDate <= end)
+									if (start <= curDate && curDate <= until)
 									{
 										dates.Add(curDate);
 									}
@@ -281,17 +302,17 @@ namespace CalendarGadget
 						// Move the start date up to the start of the year.
 						while (curDate.Year < year)
 						{
-							curDate = curDate.AddYears(interval);
+							curDate = start.AddYears(++step * interval);
 						}
 
 						while (curDate.Year == year)
 						{
-							if (start <= curDate && curDate <= end)
+							if (start <= curDate && curDate <= until)
 							{
 								dates.Add(curDate);
 							}
 
-							curDate = curDate.AddYears(interval);
+							curDate = start.AddYears(++step * interval);
 						}
 					}
 					break;
