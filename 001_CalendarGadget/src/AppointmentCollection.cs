@@ -134,9 +134,9 @@ namespace CalendarGadget
 						string question = string.Format(CultureInfo.CurrentCulture, 
 							"Appointment Book already has an Appointment Group named {0}. " +
 							"Do you want to replace it?", newAppointment.Title);
-						// ask user permission to replace
+						// No keeps the book's appointment and goes on with the rest of the file.
 						if (!Program.Verify(question))
-							return;
+							continue;
 						// KeyedCollection.Add throws ArgumentException for a key that is already
 						// present, so the old entry goes first.
 						this.Remove(newAppointment.Identifier);
