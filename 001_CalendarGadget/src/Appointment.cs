@@ -20,6 +20,7 @@ namespace CalendarGadget
 		private TimeSpan duration;
 		private bool allDayEvent;
 		private bool notify;
+		private TimeSpan reminder;
 		private Recurrence recurrence = new Recurrence();
 
 		/// <summary>
@@ -45,6 +46,7 @@ namespace CalendarGadget
 			this.duration = right.duration;
 			this.allDayEvent = right.allDayEvent;
 			this.notify = right.notify;
+			this.reminder = right.reminder;
 			// The copy gets its own recurrence, so editing it leaves the original as it was.
 			this.recurrence = (Recurrence)right.recurrence.Clone();
 			}
@@ -111,6 +113,27 @@ namespace CalendarGadget
 			{
 			get { return this.notify; }
 			set { this.notify = value; }
+			}
+
+		/// <summary>
+		/// Gets or sets how long before each occurrence the notice of a <see cref="Notify"/>
+		/// appointment shows.
+		/// </summary>
+		[XmlIgnore]
+		public TimeSpan Reminder
+			{
+			get { return this.reminder; }
+			set { this.reminder = value; }
+			}
+
+		/// <summary>
+		/// Gets or sets the reminder lead time as text, as <see cref="DurationSerializer"/> does.
+		/// </summary>
+		[XmlElement("Reminder")]
+		public string ReminderSerializer
+			{
+			get { return this.reminder.ToString(); }
+			set { this.reminder = TimeSpan.Parse(value, CultureInfo.InvariantCulture); }
 			}
 
 		public Recurrence Recurrence

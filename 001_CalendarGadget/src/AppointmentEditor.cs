@@ -164,6 +164,7 @@ namespace CalendarGadget {
             this.allDayCheckBox.Checked = appointment.AllDayEvent;
             this.durationComboBox.Text = appointment.Duration.ToString();
             this.reminderCheckBox.Checked = appointment.Notify;
+            this.reminderComboBox.Text = appointment.Reminder.ToString();
             // NumericUpDown throws ArgumentOutOfRangeException outside its range of 1 to 99, so
             // Interval must lie in that range.
             this.repeatUpDown.Value = appointment.Recurrence.Interval;
@@ -408,6 +409,7 @@ namespace CalendarGadget {
             reminderComboBox.Items.Add(ts);
 
             ts = new TimeSpan(1, 0, 0);
+            reminderComboBox.Items.Add(ts);
             // Starts with the zero span selected.
             reminderComboBox.SelectedIndex = 0;
         }
@@ -460,6 +462,16 @@ namespace CalendarGadget {
         private void reminderCheckBox_CheckedChanged(object sender, EventArgs e) {
             this.appointment.Notify = this.reminderCheckBox.Checked;
             UpdateDialog();
+        }
+
+        /// <summary>
+        /// Text that TimeSpan.TryParse does not accept leaves Reminder unchanged.
+        /// </summary>
+        private void reminderComboBox_Validated(object sender, EventArgs e) {
+            TimeSpan ts;
+            if (TimeSpan.TryParse(this.reminderComboBox.Text, out ts)) {
+                this.appointment.Reminder = ts;
+            }
         }
 
         private void descriptionTextBox_Validated(object sender, EventArgs e) {
@@ -651,6 +663,7 @@ namespace CalendarGadget {
             this.reminderComboBox.FormattingEnabled = true;
             resources.ApplyResources(this.reminderComboBox, "reminderComboBox");
             this.reminderComboBox.Name = "reminderComboBox";
+            this.reminderComboBox.Validated += new System.EventHandler(this.reminderComboBox_Validated);
             // 
             // reminderLabel
             // 

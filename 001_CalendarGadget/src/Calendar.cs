@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace CalendarGadget {
@@ -82,12 +83,15 @@ namespace CalendarGadget {
         }
 
         /// <summary>
-        /// Shows the notice when an appointment with a reminder reached its time within the last
-        /// minute.
+        /// Shows the notice when an appointment with a reminder reached its reminder time, its
+        /// lead time before the occurrence, within the last minute. The next month's occurrences
+        /// are read too, for a reminder that comes before the month turns.
         /// </summary>
         internal void ShowDueReminders(DateTime now) {
-            foreach (Schedule schedule in Program.Appointments.Schedule(now.Year, now.Month)) {
-                if (schedule.Appointment.Notify && schedule.Date > now.AddMinutes(-1) && schedule.Date <= now) {
+            DateTime next = now.AddMonths(1);
+            foreach (Schedule schedule in Program.Appointments.Schedule(now.Year, now.Month).Concat(Program.Appointments.Schedule(next.Year, next.Month))) {
+                DateTime remind = schedule.Date - schedule.Appointment.Reminder;
+                if (schedule.Appointment.Notify && remind > now.AddMinutes(-1) && remind <= now) {
                     Program.Notice.Show();
                 }
             }
