@@ -182,8 +182,11 @@ namespace CalendarGadget.Tests
                 });
                 // Mono's message box draws its text itself, so only its buttons tell it was asked.
                 Assert.Contains(texts, text => text.Contains("Yes") && text.Contains("No"));
+                // No keeps the book's appointment and still imports the rest, and the saved book agrees.
+                AppointmentCollection saved = AppointmentCollection.Load();
                 Assert.Equal(replace ? "Piano moved" : "Piano", Program.Appointments[own.Identifier].Title);
-                Assert.Equal(replace, Program.Appointments.Contains(added.Identifier));
+                Assert.Equal(replace ? "Piano moved" : "Piano", saved[own.Identifier].Title);
+                Assert.True(Program.Appointments.Contains(added.Identifier) && saved.Contains(added.Identifier));
             }
             finally
             {
@@ -197,13 +200,20 @@ namespace CalendarGadget.Tests
         {
             Gadget.Start();
             DateTime now = new DateTime(2026, 5, 20, 12, 0, 0);
-            Appointment call = new Appointment { Title = "Call", Start = now.AddSeconds(-30) };
+            Appointment call = new Appointment { Title = "Call", Start = now.AddMinutes(5).AddSeconds(-30) };
             Program.Appointments.Add(call);
             try
             {
                 Program.Calendar.ShowDueReminders(now);
                 Assert.False(Program.Notice.Visible);
-                call.Notify = true;
+                // Remind me 5 minutes before the start.
+                Commander.AppointmentMenuCommand(call.Start.Date, new[] { new Schedule(call.Start, call) });
+                Choose(0, form =>
+                {
+                    Find<CheckBox>(form, "reminderCheckBox").Checked = true;
+                    Find<ComboBox>(form, "reminderComboBox").SelectedIndex = 1;
+                    Find<Button>(form, "OKbutton").PerformClick();
+                });
                 Program.Calendar.ShowDueReminders(now);
                 Assert.True(Program.Notice.Visible);
                 int bottom = Screen.PrimaryScreen.WorkingArea.Bottom;
@@ -215,7 +225,7 @@ namespace CalendarGadget.Tests
             }
             finally
             {
-                Program.Appointments.Remove(call);
+                Forget(call.Identifier);
             }
         }
 

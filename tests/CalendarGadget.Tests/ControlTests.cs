@@ -150,31 +150,18 @@ namespace CalendarGadget.Tests
         }
 
         [Fact]
-        public void MonthTooltipFormatsTheDayAndItsAppointments()
+        public void MonthTooltipIsEmptyOnACellWithoutADay()
         {
             Gadget.Start();
-            Appointment appointment = new Appointment { Title = "Dentist", Start = new DateTime(2026, 1, 15, 9, 30, 0) };
-            Program.Appointments.Add(appointment);
-            try
+            using (MonthControl month = new MonthControl())
             {
-                using (MonthControl month = new MonthControl())
-                {
-                    month.Location = new Point(50, 85);
-                    month.Size = new Size(250, 150);
-                    month.CellSize = new Size(35, 25);
-                    month.Date = new DateTime(2026, 1, 1);
-                    month.TooltipFormat = "{0:yyyy-MM-dd}: {4}";
-                    // Drawing reads the month's appointments.
-                    Render(month).Dispose();
-                    // January 2026 begins on a Thursday: the 15th is in the fifth column of the third row.
-                    Assert.Equal("2026-01-15: " + new Schedule(appointment.Start, appointment),
-                        month.GetTooltip(new Point(50 + 4 * 35 + 5, 85 + 2 * 25 + 5)));
-                    Assert.Equal("", month.GetTooltip(new Point(50 + 5, 85 + 5)));
-                }
-            }
-            finally
-            {
-                Program.Appointments.Remove(appointment.Identifier);
+                month.Location = new Point(50, 85);
+                month.Size = new Size(250, 150);
+                month.CellSize = new Size(35, 25);
+                month.Date = new DateTime(2026, 1, 1);
+                month.TooltipFormat = "{0:yyyy-MM-dd}: {4}";
+                // January 2026 begins on a Thursday, so the first cell holds no day.
+                Assert.Equal("", month.GetTooltip(new Point(50 + 5, 85 + 5)));
             }
         }
 

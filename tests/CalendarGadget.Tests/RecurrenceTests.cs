@@ -14,14 +14,17 @@ namespace CalendarGadget.Tests
         /// <summary>
         /// Each pattern of the editor's list, with its own controls set, reaches the Recurrence,
         /// goes through the book file and back, gives the days of the month, and shows again in
-        /// the editor. The appointment starts on Tuesday 6 January 2026 at 09:00.
+        /// the editor. The appointment starts on Tuesday 6 January 2026 at 09:00 unless a row sets
+        /// another day.
         /// </summary>
         [Theory]
         [InlineData(1, "repeatUpDown=3;untilRadioButton;untilDateTimePicker=2026-01-15", 2026, 1, new[] { 6, 9, 12, 15 })]
+        [InlineData(1, "startDateTimePicker1=2026-12-30;repeatRadioButton;repeatUpDown2=3", 2027, 1, new[] { 1 })]
         [InlineData(2, "repeatUpDown=2;tuesdayCheckBox1;thursdayCheckBox;repeatRadioButton;repeatUpDown2=4", 2026, 1, new[] { 6, 8, 20, 22 })]
         [InlineData(3, "repeatUpDown=2", 2026, 3, new[] { 6 })]
+        [InlineData(3, "startDateTimePicker1=2027-01-31", 2027, 3, new[] { 31 })]
         [InlineData(4, "monthlyComboBox=4;fridayCheckBox", 2026, 1, new[] { 30 })]
-        [InlineData(5, "", 2027, 1, new[] { 6 })]
+        [InlineData(5, "reminderCheckBox;reminderComboBox=1", 2027, 1, new[] { 6 })]
         [InlineData(6, "offsetUpDown=1", 2026, 3, new[] { 21 })]
         [InlineData(7, "", 2026, 6, new[] { 21 })]
         [InlineData(8, "", 2026, 9, new[] { 23 })]
@@ -45,6 +48,9 @@ namespace CalendarGadget.Tests
             Appointment loaded = AppointmentCollection.Load(path).Single();
             Schedule[] schedules = new AppointmentCollection { loaded }.Schedule(year, month);
             Assert.Equal(days, schedules.Select(schedule => schedule.Date.Day));
+            // The weekly row's count of 4 ends it before its fifth occurrence, 3 February.
+            if (index == 2)
+                Assert.Empty(new AppointmentCollection { loaded }.Schedule(year, month + 1));
             if (index <= 5)
                 Assert.All(schedules, schedule => Assert.Equal(new TimeSpan(9, 0, 0), schedule.Date.TimeOfDay));
 
