@@ -55,6 +55,7 @@ namespace CalendarGadget
 
 		private Skin skin;
 		private Skin skinClone;
+		private string skinFileName;
 		private TreeNode images;
 		private TreeNode calendar;
 		private TreeNode notice;
@@ -507,14 +508,13 @@ namespace CalendarGadget
 					this.skin.PropertyChanged -= SkinPropertyChangedHandler;
 				}
 				this.skin = value;
-				// Assigning a new skin disposes the clone of the previous one, so only one
-				// original is kept.
-				if(this.skinClone != null)
+				// save original skin and its file to allow cancel option; only the skin the editor
+				// opened on is kept, so Cancel restores it whatever New and Open did in between
+				if(this.skinClone == null)
 				{
-					this.skinClone.Dispose();
+					this.skinClone = (Skin)this.skin.Clone();
+					this.skinFileName = Program.UserConfiguration.SkinFileName;
 				}
-				// save original skin to allow cancel option
-				this.skinClone = (Skin)this.skin.Clone();
 				// must be enabled to help positioning controls when editing
 				this.skin.EnableActiveControlBorders = true;
 				// subscribe to property change notification
@@ -699,7 +699,11 @@ namespace CalendarGadget
 			{
 				this.skin.ActiveControl = null;
 				this.skin.RemoveControl(controlNode.Control);
+				// The tree then selects the next node by itself, which may be a group; the target
+				// stays the group the user chose.
+				TreeNode target = this.targetNode;
 				controlNode.Remove();
+				this.targetNode = target;
 				Program.Calendar.ApplySkin();
 				Program.Notice.ApplySkin();
 			}
@@ -799,6 +803,12 @@ namespace CalendarGadget
 		/// <param name="e">A <c>PropertyValueChangedEventArgs</c> that contains the event data.</param>
 		private void propertyGrid_PropertyValueChanged(object s, PropertyValueChangedEventArgs e)
 		{
+			// A renamed image shows its new name in the tree.
+			ImageNode node = this.treeView.SelectedNode as ImageNode;
+			if(node != null)
+			{
+				node.Text = node.Image.Name;
+			}
 			Program.Calendar.ApplySkin();
 		}
 
@@ -832,6 +842,7 @@ namespace CalendarGadget
 			// The clone is installed before the previous skin is disposed, so Program.Skin never
 			// holds a disposed skin.
 			Program.Skin = this.skinClone;
+			Program.UserConfiguration.SkinFileName = this.skinFileName;
 			oldSkin.Dispose();
 		}
 
@@ -957,7 +968,10 @@ namespace CalendarGadget
 			// index 1 puts its node at index 2.
 			this.skin.Calendar.Controls.Remove(controlNode.Control);
 			this.skin.Calendar.Controls.Insert(index, controlNode.Control);
+			// As in RemoveControl, the node the tree selects by itself leaves the target as it was.
+			TreeNode target = this.targetNode;
 			this.calendar.Nodes.Remove(controlNode);
+			this.targetNode = target;
 			// the background image node always occupies the first position
 			this.calendar.Nodes.Insert(index + 1, controlNode);
 			this.treeView.SelectedNode = controlNode;
@@ -1016,12 +1030,25 @@ namespace CalendarGadget
 				foreach(string path in ofd.FileNames)
 				{
 					Image image = ImageHolder.ImageFromFile(path);
+					// ImageFromFile has alerted on a file that is no image.
+					if(image == null)
+					{
+						continue;
+					}
 					string filename = Path.GetFileName(path);
 					// Images are keyed by file name alone, so importing a file with the same name
-					// from any folder replaces the stored image.
+					// from any folder replaces the stored image and its node.
 					if(this.skin.Images.Contains(filename))
 					{
 						this.skin.Images.Remove(filename);
+						foreach(ImageNode old in this.images.Nodes)
+						{
+							if(old.Image.Name == filename)
+							{
+								old.Remove();
+								break;
+							}
+						}
 					}
 					// The skin keeps its own bitmap copy, so the loaded image can be disposed
 					// below.
