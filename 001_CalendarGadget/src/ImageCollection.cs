@@ -50,9 +50,20 @@ namespace CalendarGadget
 
 		/// <summary>
 		/// Relays a change inside any held image as a change of the whole collection, so one
-		/// subscriber hears about all of them.
+		/// subscriber hears about all of them. A renamed image still stands under its old key, so
+		/// it is keyed again by its new name.
 		/// </summary>
 		private void ControlPropertyChangedCallback(object sender, EventArgs e) {
+			ImageHolder holder = (ImageHolder)sender;
+			if (!this.Contains(holder.Name)) {
+				foreach (KeyValuePair<string, ImageHolder> pair in this.Dictionary) {
+					if (object.ReferenceEquals(pair.Value, holder)) {
+						this.Dictionary.Remove(pair.Key);
+						break;
+					}
+				}
+				this.Dictionary.Add(holder.Name, holder);
+			}
 			OnPropertyChanged(e);
 		}
 
@@ -201,7 +212,8 @@ namespace CalendarGadget
 		}
 
 		/// <summary>
-		/// The key is read once on insert; renaming a held holder later does not re-key it.
+		/// The key is read on insert; a holder renamed later is keyed again by
+		/// ControlPropertyChangedCallback.
 		/// </summary>
 		protected override string GetKeyForItem(ImageHolder item) {
 			if (disposed) {

@@ -23,7 +23,9 @@ namespace CalendarGadget {
                 // WorkingArea leaves out the taskbar, so its Bottom is where the notice rises
                 // from.
                 var sa = Screen.PrimaryScreen.WorkingArea;
-                var bounds = Program.Skin.Images[Program.Skin.Notice.BackgroundImage.ImageName].Image;
+                // ApplySkin has sized the notice to its background image; one whose image was taken
+                // out of the skin keeps the size it had.
+                var bounds = Size;
                 // In skin-edit mode the notice sits fully visible with no animation, 10 px from
                 // the right edge.
                 if (SkinableForm.SkinEdit()) {
