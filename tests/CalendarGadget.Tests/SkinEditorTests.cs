@@ -247,6 +247,13 @@ namespace CalendarGadget.Tests
                 Click(editor, "cutToolStripButton");
                 Assert.DoesNotContain(pasted, controls);
                 Assert.DoesNotContain("Analog Clock12", Group(editor, 0).Nodes.Cast<TreeNode>().Select(node => node.Text));
+                // Cutting or sending back the last control lets the tree select the Notice group by
+                // itself; what is added next still goes on the face.
+                int noticeCount = Program.Skin.Notice.Controls.Count;
+                Click(editor, "titleToolStripMenuItem");
+                Click(editor, "toolStripButtonSendToBack");
+                Click(editor, "textToolStripMenuItem");
+                Assert.Equal(noticeCount, Program.Skin.Notice.Controls.Count);
 
                 Tree(editor).SelectedNode = Group(editor, 0).Nodes[count + 1];
                 Click(editor, "toolStripButtonBringToFront");
@@ -314,6 +321,10 @@ namespace CalendarGadget.Tests
             SkinEditor editor = Open();
             try
             {
+                // A file that is no image alerts and is skipped; the same name twice gives one node.
+                Assert.Contains(Gadget.WithDialogs(() => Click(editor, "imageToolStripMenuItem"), FileName(text)), alert => alert.StartsWith("Calendar Gadget"));
+                Assert.False(Program.Skin.Images.Contains("text.png"));
+                Gadget.WithDialogs(() => Click(editor, "imageToolStripMenuItem"), FileName(red));
                 Gadget.WithDialogs(() => Click(editor, "imageToolStripMenuItem"), FileName(red));
                 Assert.Equal(new Size(30, 20), Program.Skin.Images["red.png"].Image.Size);
                 ImageNode node = Group(editor, 2).Nodes.OfType<ImageNode>().Single(item => item.Text == "red.png");
@@ -349,10 +360,23 @@ namespace CalendarGadget.Tests
                 Assert.False(Program.Skin.Images.Contains("red.png"));
                 Assert.DoesNotContain(node, Group(editor, 2).Nodes.Cast<TreeNode>());
 
-                // Without its background image a face keeps what it shows.
-                Tree(editor).SelectedNode = Group(editor, 2).Nodes.OfType<ImageNode>().Single(item => item.Text == "Background");
+                // A name changed in the grid re-keys the image: its node shows it, the editor builds
+                // its tree and shows the notice again, and the faces that name the old name keep what
+                // they show.
+                node = Group(editor, 2).Nodes.OfType<ImageNode>().Single(item => item.Text == "Background");
+                Tree(editor).SelectedNode = node;
+                PropertyGrid grid = editor.Controls.OfType<PropertyGrid>().Single();
+                TypeDescriptor.GetProperties(node.Image)["Name"].SetValue(node.Image, "Backdrop");
+                typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new PropertyValueChangedEventArgs(grid.SelectedGridItem, "Background") });
+                Assert.Equal("Backdrop", node.Text);
+                editor.Skin = Program.Skin;
+                Program.Notice.Hide();
+                Program.Notice.Show();
+
+                Tree(editor).SelectedNode = Group(editor, 2).Nodes.OfType<ImageNode>().Single(item => item.Text == "Backdrop");
                 Click(editor, "removeImageToolStripMenuItem");
-                Assert.False(Program.Skin.Images.Contains("Background"));
+                Assert.False(Program.Skin.Images.Contains("Backdrop"));
             }
             finally
             {
@@ -366,8 +390,11 @@ namespace CalendarGadget.Tests
         {
             string saved = TempFile("saved.cgs");
             string other = TempFile("other.cgs");
+            string mine = TempFile("mine.cgs");
             Gadget.Start();
             string skinFileName = Program.UserConfiguration.SkinFileName;
+            Program.UserConfiguration.SkinFileName = mine;
+            int count = Program.Skin.Calendar.Controls.Count;
             SkinEditor editor = Open();
             try
             {
@@ -396,10 +423,17 @@ namespace CalendarGadget.Tests
                 Assert.Equal(6, Program.Skin.Calendar.Controls.Count);
                 Assert.Equal(7, Group(editor, 0).Nodes.Count);
                 Assert.Equal(other, Program.UserConfiguration.SkinFileName);
+
+                // Cancel puts back the skin and the file in use when the editor opened.
+                Click(editor, "newToolStripButton");
+                editor.Cancel();
+                Assert.Equal(count, Program.Skin.Calendar.Controls.Count);
+                Assert.Equal(mine, Program.UserConfiguration.SkinFileName);
             }
             finally
             {
-                editor.Cancel();
+                if (SkinableForm.SkinEdit())
+                    editor.Cancel();
                 Program.UserConfiguration.SkinFileName = skinFileName;
             }
         }
