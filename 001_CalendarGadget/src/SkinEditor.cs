@@ -699,14 +699,23 @@ namespace CalendarGadget
 			{
 				this.skin.ActiveControl = null;
 				this.skin.RemoveControl(controlNode.Control);
-				// The tree then selects the next node by itself, which may be a group; the target
-				// stays the group the user chose.
-				TreeNode target = this.targetNode;
-				controlNode.Remove();
-				this.targetNode = target;
+				RemoveNode(controlNode);
 				Program.Calendar.ApplySkin();
 				Program.Notice.ApplySkin();
 			}
+		}
+
+		/// <summary>
+		/// Removes a control node from the tree.
+		/// </summary>
+		/// <param name="controlNode">An instance of <c>ControlNode</c> to remove.</param>
+		private void RemoveNode(ControlNode controlNode)
+		{
+			// The tree then selects the next node by itself, which may be a group; the target
+			// stays the group the user chose.
+			TreeNode target = this.targetNode;
+			controlNode.Remove();
+			this.targetNode = target;
 		}
 
 		/// <summary>
@@ -968,10 +977,7 @@ namespace CalendarGadget
 			// index 1 puts its node at index 2.
 			this.skin.Calendar.Controls.Remove(controlNode.Control);
 			this.skin.Calendar.Controls.Insert(index, controlNode.Control);
-			// As in RemoveControl, the node the tree selects by itself leaves the target as it was.
-			TreeNode target = this.targetNode;
-			this.calendar.Nodes.Remove(controlNode);
-			this.targetNode = target;
+			RemoveNode(controlNode);
 			// the background image node always occupies the first position
 			this.calendar.Nodes.Insert(index + 1, controlNode);
 			this.treeView.SelectedNode = controlNode;
