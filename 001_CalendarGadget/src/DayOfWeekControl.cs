@@ -71,9 +71,8 @@ namespace CalendarGadget
 			case WeekdaysControl.WeekdayNameStyle.TwoLetters:
 			case WeekdaysControl.WeekdayNameStyle.OneLetter: {
 					content = CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedDayName(Date.DayOfWeek);
-					// Cut from the abbreviated name, so a culture whose abbreviation is shorter
-					// than two characters makes Substring throw.
-					content = content.Substring(0, (weekdayStyle == WeekdaysControl.WeekdayNameStyle.OneLetter) ? 1 : 2);
+					// Cut from the abbreviated name; a culture whose abbreviation is shorter keeps it whole.
+					content = content.Substring(0, Math.Min(content.Length, (weekdayStyle == WeekdaysControl.WeekdayNameStyle.OneLetter) ? 1 : 2));
 					break;
 				}
 

@@ -59,13 +59,16 @@ namespace CalendarGadget
 		}
 
 		/// <summary>
-		/// Expects a Name element, then an Image element holding base64 PNG bytes, then the closing
-		/// element of the wrapper, in that order; this mirrors WriteXml.
+		/// Expects the wrapper element holding a Name element, then an Image element holding base64
+		/// PNG bytes, in that order; this mirrors WriteXml.
 		/// </summary>
 		public void ReadXml(XmlReader reader)
 		{
 			if (disposed) throw new ObjectDisposedException(typeof(ImageHolder).Name);
 			if (reader == null) throw new ArgumentNullException("reader", typeof(ImageHolder).Name);
+
+			// Consumes the start tag of the wrapper the serializer leaves the reader on.
+			reader.ReadStartElement();
 
 			// Sets through the property so a read that changes the name raises PropertyChanged;
 			// the image below is set directly and raises nothing.
@@ -76,13 +79,8 @@ namespace CalendarGadget
 
 			// Convert base64 encoded string to a byte array.
 			byte[] buffer = Convert.FromBase64String(str);
-			// The stream is disposed right after Image.FromStream, while GDI+ may still need it
-			// for some formats.
-			using (MemoryStream stream = new MemoryStream(buffer))
-			{
-				// Read the image.
-				image = Image.FromStream(stream);
-			}
+			// The stream stays open for the image's lifetime, as GDI+ reads from it later.
+			image = Image.FromStream(new MemoryStream(buffer));
 
 			// Consumes the end tag of the enclosing element so the serializer resumes after this
 			// holder.

@@ -492,11 +492,9 @@ namespace CalendarGadget
 			}
 
 			Image image = null;
-			// The lookup goes through the application's current skin, not this instance, so a
-			// cloned or freshly loaded skin resolves names against whichever skin is active.
-			if (Program.Skin.Images.Contains(imageName))
+			if (this.Images.Contains(imageName))
 			{
-				image = Program.Skin.Images[imageName].Image;
+				image = this.Images[imageName].Image;
 			}
 			return image;
 		}
