@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using CalendarGadget;
 using Xunit;
@@ -41,6 +43,20 @@ namespace CalendarGadget.Tests
                 using (control)
                 using (Bitmap bitmap = Render(control))
                     Assert.True(Gadget.HasInk(bitmap, new Rectangle(control.Location, control.Size)), control.Name);
+
+            // Japanese abbreviates each day name to one character, shorter than two letters.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("ja-JP");
+            try
+            {
+                using (DayOfWeekControl control = new DayOfWeekControl { WeekdayStyle = NameStyle.TwoLetters })
+                using (Bitmap bitmap = Render(control))
+                    Assert.True(Gadget.HasInk(bitmap, new Rectangle(control.Location, control.Size)));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
 
             Program.Skin.Images.Add("ControlTests.Red", Solid(Color.Red, 20, 20));
             Program.Skin.Images.Add("ControlTests.Lime", Solid(Color.Lime, 20, 20));

@@ -22,10 +22,14 @@ namespace CalendarGadget.Tests
             string path = Path.Combine(Gadget.DataFolder, "roundtrip.cgs");
             Assert.True(skin.Save(path, null));
             Assert.Equal(path, Program.UserConfiguration.SkinFileName);
+            // A comment in an image's element is read past.
+            File.WriteAllText(path, File.ReadAllText(path).Replace("<ImageHolder>", "<ImageHolder><!-- the face -->"));
             Skin loaded = Skin.Load(path);
             Assert.Equal(skin.Calendar.Controls.Select(control => control.GetType().Name + control.OnClickCommand + control.Location),
                 loaded.Calendar.Controls.Select(control => control.GetType().Name + control.OnClickCommand + control.Location));
             Assert.Equal(skin.Images["Background"].Image.Size, loaded.Images["Background"].Image.Size);
+            // A skin that is not the active one draws its own images.
+            Assert.Same(loaded.Images["Background"].Image, loaded.GetImage("Background"));
             Assert.Equal("Background", loaded.Notice.BackgroundImage.ImageName);
         }
 
