@@ -161,7 +161,7 @@ namespace CalendarGadget
                 // The clip is one pixel larger each way because DrawRectangle covers Width + 1 by
                 // Height + 1 pixels. A control at (10,10) sized 150x20 is clipped to x 10..160 and
                 // y 10..30, so the right and bottom border edges stay visible.
-                graphics.Clip = new Region(new Rectangle(location.X, location.Y,
+                graphics.SetClip(new Rectangle(location.X, location.Y,
                     size.Width + 1, size.Height + 1));
                 background = new SolidBrush(backColor);
                 Rectangle viewport = new Rectangle(location, size);
@@ -198,11 +198,10 @@ namespace CalendarGadget
             }
             finally
             {
-                if (graphics.Clip != null)
-                    graphics.Clip.Dispose();
                 // Restores the caller's clip so the next control drawn into the same Graphics is
-                // not limited to this one's area.
+                // not limited to this one's area; the saved copy is then released.
                 graphics.Clip = oldRegion;
+                oldRegion.Dispose();
                 if (background != null)
                     background.Dispose();
                 if (pen != null)
@@ -495,8 +494,10 @@ namespace CalendarGadget
                     throw new ArgumentNullException("Font", typeof(ControlBase).Name);
                 if (font == value)
                     return;
-                // The control keeps the assigned Font as its own and disposes it in Dispose. The
-                // caller must not dispose it or hand it to another control.
+                // The control keeps the assigned Font as its own, disposing the one it replaces, and
+                // disposes it in Dispose. The caller must not dispose it or hand it to another
+                // control.
+                font.Dispose();
                 font = value;
                 OnPropertyChanged(EventArgs.Empty);
             }

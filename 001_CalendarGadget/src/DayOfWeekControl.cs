@@ -42,8 +42,10 @@ namespace CalendarGadget
 					throw new ObjectDisposedException(typeof(DayOfWeekControl).Name);
 				}
 
-				// No PropertyChanged is raised, so a style change is not reported for redraw.
-				this.weekdayStyle = value;
+				if (this.weekdayStyle != value) {
+					this.weekdayStyle = value;
+					OnPropertyChanged(EventArgs.Empty);
+				}
 			}
 		}
 		#endregion
@@ -56,12 +58,11 @@ namespace CalendarGadget
 				throw new ArgumentNullException("graphics", typeof(DayOfWeekControl).Name);
 			}
 
-			// Get a Brush and a Rectangle required for drawing text into the bitmap
+			// Get a Rectangle required for drawing text into the bitmap
 			Rectangle rect = new Rectangle(Point.Empty, Size);
 
 			// Determine what to render.
 			string content = string.Empty; ;
-			Brush brush = new SolidBrush(this.Color);
 			switch (weekdayStyle) {
 			case WeekdaysControl.WeekdayNameStyle.AbbreviatedName: {
 					content = CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedDayName(Date.DayOfWeek);
@@ -99,8 +100,9 @@ namespace CalendarGadget
 			}
 
 			// Draw the text into the rectangle
-			graphics.DrawString(content, Font, brush, rect, StringFormat);
-			brush.Dispose();
+			using (Brush brush = new SolidBrush(this.Color)) {
+				graphics.DrawString(content, Font, brush, rect, StringFormat);
+			}
 		}
 
 		#region IControl Members

@@ -58,11 +58,10 @@ namespace CalendarGadget
                     var style = ((FontFamily)editControl.SelectedItem).IsStyleAvailable(originalFont.Style)
                         ? originalFont.Style : FontListBox.GetFontStyle(((FontFamily) editControl.SelectedItem));
                     originalFont = new Font(((FontFamily)editControl.SelectedItem), originalFont.Size, style);
-                    // The control is disposed only on this path; when nothing was selected it is
-                    // left to be collected.
                     editControl.Dispose();
                     return originalFont;
                 }
+                editControl.Dispose();
             }
 
             return value;

@@ -153,11 +153,10 @@ namespace CalendarGadget
 				throw new ArgumentNullException("item", typeof(ImageCollection).Name);
 			}
 
-			// Subscribe before inserting so the item is wired up by the time it is visible in the
-			// collection; a duplicate key makes the base insert throw after the handler is
-			// attached.
-			item.PropertyChanged += new EventHandler(this.ControlPropertyChangedCallback);
+			// Subscribe once inserted, so a holder whose duplicate key makes the base insert throw
+			// is not left attached.
 			base.InsertItem(index, item);
+			item.PropertyChanged += new EventHandler(this.ControlPropertyChangedCallback);
 			OnPropertyChanged(EventArgs.Empty);
 		}
 

@@ -101,7 +101,7 @@ namespace CalendarGadget
 				image.Save(stream, ImageFormat.Png);
 
 				// Read the image in as a byte array.
-				byte[] buffer = stream.GetBuffer();
+				byte[] buffer = stream.ToArray();
 
 				// Convert the data into a base64 encoded string.
 				string base64String = Convert.ToBase64String(buffer);
@@ -175,6 +175,8 @@ namespace CalendarGadget
 
 				if (!object.ReferenceEquals(image, value))
 				{
+					// The holder owns its image, so the one it replaces is released.
+					if (image != null) image.Dispose();
 					image = value;
 					OnPropertyChanged(EventArgs.Empty);
 				}
@@ -324,43 +326,43 @@ namespace CalendarGadget
 			Color clr2 = Color.FromArgb(0, shadowColor);
 
 			using (GraphicsPath gp = new GraphicsPath())
-			using (PathGradientBrush pgb = new PathGradientBrush(gp))
 			{
-				// The brush was built from the still-empty path above, so it does not follow this
-				// ellipse.
 				gp.AddEllipse(0, 0, 2 * depth, 2 * depth);
-				pgb.CenterColor = clr1;
-				pgb.SurroundColors = new Color[] { clr2 };
-				// create the shadow corner image
-				using (Bitmap bmp = new Bitmap(2 * depth, 2 * depth))
+				using (PathGradientBrush pgb = new PathGradientBrush(gp))
 				{
-					using (Graphics g = Graphics.FromImage(bmp))
+					pgb.CenterColor = clr1;
+					pgb.SurroundColors = new Color[] { clr2 };
+					// create the shadow corner image
+					using (Bitmap bmp = new Bitmap(2 * depth, 2 * depth))
 					{
-						g.FillEllipse(pgb, 0, 0, 2 * depth, 2 * depth);
+						using (Graphics g = Graphics.FromImage(bmp))
+						{
+							g.FillEllipse(pgb, 0, 0, 2 * depth, 2 * depth);
+						}
+						// fill the shadow-framed rectangle
+						using (SolidBrush br = new SolidBrush(Color.FromArgb(maxOpacity, shadowColor)))
+						{
+							// The core stops depth pixels inside every edge; the eight slices below
+							// cover the band from rc's edge to there.
+							tg.FillRectangle(br, rc.Left + depth, rc.Top + depth, rc.Width - 2 * depth, rc.Height - 2 * depth);
+						}
+						// corner
+						tg.DrawImage(bmp, new Rectangle(rc.Left, rc.Top, depth, depth), 0, 0, depth, depth, GraphicsUnit.Pixel);
+						// top side
+						tg.DrawImage(bmp, new Rectangle(rc.Left + depth, rc.Top, rc.Width - 2 * depth, depth), depth, 0, 1, depth, GraphicsUnit.Pixel);
+						// corner
+						tg.DrawImage(bmp, new Rectangle(rc.Right - depth, rc.Top, depth, depth), depth, 0, depth, depth, GraphicsUnit.Pixel);
+						// right side
+						tg.DrawImage(bmp, new Rectangle(rc.Right - depth, rc.Top + depth, depth, rc.Height - 2 * depth), depth, depth, depth, 1, GraphicsUnit.Pixel);
+						// corner
+						tg.DrawImage(bmp, new Rectangle(rc.Right - depth, rc.Bottom - depth, depth, depth), depth, depth, depth, depth, GraphicsUnit.Pixel);
+						// bottom
+						tg.DrawImage(bmp, new Rectangle(rc.Left + depth, rc.Bottom - depth, rc.Width - 2 * depth, depth), depth, depth, 1, depth, GraphicsUnit.Pixel);
+						// corner
+						tg.DrawImage(bmp, new Rectangle(rc.Left, rc.Bottom - depth, depth, depth), 0, depth, depth, depth, GraphicsUnit.Pixel);
+						// left side
+						tg.DrawImage(bmp, new Rectangle(rc.Left, rc.Top + depth, depth, rc.Height - 2 * depth), 0, depth, depth, 1, GraphicsUnit.Pixel);
 					}
-					// fill the shadow-framed rectangle
-					using (SolidBrush br = new SolidBrush(Color.FromArgb(maxOpacity, shadowColor)))
-					{
-						// The core stops depth pixels inside every edge; the eight slices below
-						// cover the band from rc's edge to there.
-						tg.FillRectangle(br, rc.Left + depth, rc.Top + depth, rc.Width - 2 * depth, rc.Height - 2 * depth);
-					}
-					// corner
-					tg.DrawImage(bmp, new Rectangle(rc.Left, rc.Top, depth, depth), 0, 0, depth, depth, GraphicsUnit.Pixel);
-					// top side
-					tg.DrawImage(bmp, new Rectangle(rc.Left + depth, rc.Top, rc.Width - 2 * depth, depth), depth, 0, 1, depth, GraphicsUnit.Pixel);
-					// corner
-					tg.DrawImage(bmp, new Rectangle(rc.Right - depth, rc.Top, depth, depth), depth, 0, depth, depth, GraphicsUnit.Pixel);
-					// right side
-					tg.DrawImage(bmp, new Rectangle(rc.Right - depth, rc.Top + depth, depth, rc.Height - 2 * depth), depth, depth, depth, 1, GraphicsUnit.Pixel);
-					// corner
-					tg.DrawImage(bmp, new Rectangle(rc.Right - depth, rc.Bottom - depth, depth, depth), depth, depth, depth, depth, GraphicsUnit.Pixel);
-					// bottom
-					tg.DrawImage(bmp, new Rectangle(rc.Left + depth, rc.Bottom - depth, rc.Width - 2 * depth, depth), depth, depth, 1, depth, GraphicsUnit.Pixel);
-					// corner
-					tg.DrawImage(bmp, new Rectangle(rc.Left, rc.Bottom - depth, depth, depth), 0, depth, depth, depth, GraphicsUnit.Pixel);
-					// left side
-					tg.DrawImage(bmp, new Rectangle(rc.Left, rc.Top + depth, depth, rc.Height - 2 * depth), 0, depth, depth, 1, GraphicsUnit.Pixel);
 				}
 			}
 		}

@@ -979,6 +979,7 @@ namespace CalendarGadget
 
 			this.circleToday = right.circleToday;
 			this.cellSize = right.cellSize;
+			this.circleThickness = right.circleThickness;
 			// Fonts are cloned so each copy owns the fonts it disposes. The cached descriptions
 			// and the schedules are not copied.
 			this.todayFont = (Font)right.todayFont.Clone();

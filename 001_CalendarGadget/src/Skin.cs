@@ -555,9 +555,11 @@ namespace CalendarGadget
 				dlg.SupportMultiDottedExtensions = true;
 				if (dlg.ShowDialog(owner) != DialogResult.OK)
 				{
+					dlg.Dispose();
 					return false;
 				}
 				path = dlg.FileName;
+				dlg.Dispose();
 			}
 			try
 			{

@@ -61,9 +61,10 @@ namespace CalendarGadget
 				if (IsDisposed()) {
 					throw new ObjectDisposedException(typeof(TitleControl).Name);
 				}
-				// Unlike the other setters, this raises no PropertyChanged, so a style change is
-				// not reported for redraw.
-				this.titleStyle = value;
+				if (this.titleStyle != value) {
+					this.titleStyle = value;
+					OnPropertyChanged(EventArgs.Empty);
+				}
 			}
 		} // end: Public Property TitleStyle
 
