@@ -24,6 +24,7 @@ namespace CalendarGadget.Tests
         [InlineData(3, "repeatUpDown=2", 2026, 3, new[] { 6 })]
         [InlineData(3, "startDateTimePicker1=2027-01-31", 2027, 3, new[] { 31 })]
         [InlineData(4, "monthlyComboBox=4;fridayCheckBox", 2026, 1, new[] { 30 })]
+        [InlineData(4, "monthlyComboBox=0;mondayCheckBox;fridayCheckBox", 2026, 2, new[] { 2, 6 })]
         [InlineData(5, "reminderCheckBox;reminderComboBox=1", 2027, 1, new[] { 6 })]
         [InlineData(6, "offsetUpDown=1", 2026, 3, new[] { 21 })]
         [InlineData(7, "", 2026, 6, new[] { 21 })]

@@ -444,11 +444,15 @@ namespace CalendarGadget.Tests
             string path = TempFile("ok.cgs");
             Gadget.Start();
             string skinFileName = Program.UserConfiguration.SkinFileName;
+            Program.Skin.Calendar.Controls.OfType<MonthControl>().Single().CircleThickness = 5;
             SkinEditor editor = Open();
             Program.Skin.Calendar.Controls.OfType<YearControl>().Single().Location = new Point(0, 0);
             editor.Cancel();
             Assert.False(SkinableForm.SkinEdit());
             Assert.Equal(new Point(250, 25), Program.Skin.Calendar.Controls.OfType<YearControl>().Single().Location);
+            // What the skin held when the editor opened comes back whole.
+            Assert.Equal(5, Program.Skin.Calendar.Controls.OfType<MonthControl>().Single().CircleThickness);
+            Program.Skin.Calendar.Controls.OfType<MonthControl>().Single().CircleThickness = 2;
 
             editor = Open();
             ControlBase year = Program.Skin.Calendar.Controls.OfType<YearControl>().Single();
