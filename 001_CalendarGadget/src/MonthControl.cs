@@ -133,6 +133,9 @@ namespace CalendarGadget
 				if (value == null)
 					throw new ArgumentNullException(typeof(MonthControl).Name);
 
+				// The font it replaces is owned by this control and released here.
+				if (this.todayFont != value)
+					this.todayFont.Dispose();
 				this.todayFont = value;
 				this.OnPropertyChanged(new EventArgs());
 				}
@@ -163,6 +166,8 @@ namespace CalendarGadget
 				if (value == null)
 					throw new ArgumentNullException("value", typeof(MonthControl).Name);
 
+				if (this.eventFont != value)
+					this.eventFont.Dispose();
 				this.eventFont = value;
 				this.OnPropertyChanged(new EventArgs());
 				}
