@@ -53,7 +53,7 @@ namespace CalendarGadget
 		}
 		#endregion
 
-		#region AbstractControl Members
+		#region ControlBase Members
 
 		protected override void Dispose(bool managed) {
 			base.Dispose(managed);

@@ -49,7 +49,7 @@ namespace CalendarGadget
 				throw new ArgumentOutOfRangeException("index", typeof(ControlCollection).Name);
 			}
 			if (item == null) {
-				throw new ArgumentNullException("item", typeof(ImageCollection).Name);
+				throw new ArgumentNullException("item", typeof(ControlCollection).Name);
 			}
 
 			// Attach before the base insert so the control is never in the collection without its
@@ -79,7 +79,7 @@ namespace CalendarGadget
 				throw new ArgumentOutOfRangeException("index", typeof(ControlCollection).Name);
 			}
 			if (item == null) {
-				throw new ArgumentNullException("item", typeof(ImageCollection).Name);
+				throw new ArgumentNullException("item", typeof(ControlCollection).Name);
 			}
 
 			this[index].PropertyChanged -= new EventHandler(ControlChangedHandler);

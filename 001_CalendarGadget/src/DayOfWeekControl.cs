@@ -105,7 +105,7 @@ namespace CalendarGadget
 			}
 		}
 
-		#region IControl Members
+		#region ICloneable Members
 		public override object Clone() {
 			if (IsDisposed()) {
 				throw new ObjectDisposedException(typeof(DayOfWeekControl).Name);

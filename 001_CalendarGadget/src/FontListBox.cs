@@ -25,9 +25,9 @@ namespace CalendarGadget
             IServiceProvider provider, object value)
         {
             if (provider == null)
-                throw new ArgumentNullException("provider", typeof(ImageSelectionEditor).Name);
+                throw new ArgumentNullException("provider", typeof(FontListBoxEditor).Name);
             if (value == null)
-                throw new ArgumentNullException("value", typeof (ImageSelectionEditor).Name);
+                throw new ArgumentNullException("value", typeof (FontListBoxEditor).Name);
 
             // Without the editor service no drop-down can be shown, and the value is returned as
             // given.

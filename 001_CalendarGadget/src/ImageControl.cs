@@ -125,14 +125,14 @@ namespace CalendarGadget
 			}
 		}
 
-		#region AbstractControl Members
+		#region ControlBase Members
 
 		protected override void Dispose(bool managed) {
 			base.Dispose(managed);
 		}
 		#endregion
 
-		#region IControl Members
+		#region ICloneable Members
 
 		public override object Clone() {
 			if (IsDisposed()) {

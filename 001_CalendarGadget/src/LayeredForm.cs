@@ -84,7 +84,7 @@ namespace CalendarGadget {
         /// Set the bitmap that this layered window will display, with the given opacity.
         /// </summary>
         protected void SetBitmap(Bitmap bitmap, byte opacity) {
-            if (bitmap == null) throw new ArgumentNullException("bitmap", typeof(Calendar).Name);
+            if (bitmap == null) throw new ArgumentNullException("bitmap", typeof(LayeredForm).Name);
             // Per-pixel blending with AC_SRC_ALPHA needs an alpha channel, so only 32bpp ARGB is
             // accepted.
             if (bitmap.PixelFormat != System.Drawing.Imaging.PixelFormat.Format32bppArgb) throw new BadImageFormatException(Properties.Resources.Bitmap32bppError);

@@ -76,12 +76,12 @@ namespace CalendarGadget
 			brush.Dispose();
 		}
 
-		#region AbstractControl Members
+		#region ControlBase Members
 		[XmlIgnore]
 		public override int Interval {
 			get {
 				if (IsDisposed()) {
-					throw new ObjectDisposedException(typeof(YearControl).Name);
+					throw new ObjectDisposedException(typeof(TextControl).Name);
 				}
 
 				// Text without a "{1" reference never changes,
@@ -99,7 +99,7 @@ namespace CalendarGadget
 
 		public override object Clone() {
 			if (IsDisposed()) {
-				throw new ObjectDisposedException(typeof(YearControl).Name);
+				throw new ObjectDisposedException(typeof(TextControl).Name);
 			}
 			return new TextControl(this);
 		}
@@ -113,7 +113,7 @@ namespace CalendarGadget
 		/// <param name="right">The instance to copy</param>
 		protected TextControl(TextControl right) : base(right) {
 			if (right == null) {
-				throw new ArgumentNullException("right", typeof(YearControl).Name);
+				throw new ArgumentNullException("right", typeof(TextControl).Name);
 			}
 
 			// Strings are immutable, so sharing the reference is enough for an independent copy.

@@ -155,7 +155,7 @@ namespace CalendarGadget
 			}
 		}
 
-		#region IControl Members
+		#region ICloneable Members
 		public override object Clone() {
 			if (IsDisposed()) {
 				throw new ObjectDisposedException(typeof(TitleControl).Name);
