@@ -43,8 +43,8 @@ namespace CalendarGadget {
         private Button cancelButton;
         private Label startsLabel;
         private CheckBox allDayCheckBox;
-        private DateTimePicker startDateTimePicker1;
-        private DateTimePicker startDateTimePicker2;
+        private DateTimePicker startDatePicker;
+        private DateTimePicker startTimePicker;
         private GroupBox patternGroupBox;
         private Label offsetDaysLabel;
         private NumericUpDown offsetUpDown;
@@ -55,7 +55,7 @@ namespace CalendarGadget {
         private CheckBox fridayCheckBox;
         private CheckBox thursdayCheckBox;
         private CheckBox wednesdayCheckBox;
-        private CheckBox tuesdayCheckBox1;
+        private CheckBox tuesdayCheckBox;
         private CheckBox mondayCheckBox;
         private Label unitsLabel;
         private NumericUpDown repeatUpDown;
@@ -71,7 +71,7 @@ namespace CalendarGadget {
         private RadioButton repeatRadioButton;
         private RadioButton foreverRadioButton;
         private DateTimePicker untilDateTimePicker;
-        private NumericUpDown repeatUpDown2;
+        private NumericUpDown repeatCountUpDown;
         private CheckBox reminderCheckBox;
 
         public AppointmentEditor() {
@@ -159,8 +159,8 @@ namespace CalendarGadget {
         private void LoadAppointment() {
             this.titleTextBox.Text = appointment.Title;
             this.descriptionTextBox.Text = appointment.Description;
-            this.startDateTimePicker1.Value = appointment.Start;
-            this.startDateTimePicker2.Value = appointment.Start;
+            this.startDatePicker.Value = appointment.Start;
+            this.startTimePicker.Value = appointment.Start;
             this.allDayCheckBox.Checked = appointment.AllDayEvent;
             this.durationComboBox.Text = appointment.Duration.ToString();
             this.reminderCheckBox.Checked = appointment.Notify;
@@ -218,7 +218,7 @@ namespace CalendarGadget {
 
             // The count and the date are shown before a radio button is checked, because
             // checking one writes them into the recurrence.
-            this.repeatUpDown2.Value = Math.Max(1, appointment.Recurrence.Iterate);
+            this.repeatCountUpDown.Value = Math.Max(1, appointment.Recurrence.Iterate);
             if (appointment.Recurrence.End != DateTimePicker.MaximumDateTime) {
                 this.untilDateTimePicker.Value = appointment.Recurrence.End;
             }
@@ -240,7 +240,7 @@ namespace CalendarGadget {
         /// hidden, while the end-of-repeat controls are only greyed out.
         /// </summary>
         private void UpdateDialog() {
-            this.startDateTimePicker2.Enabled = !appointment.AllDayEvent;
+            this.startTimePicker.Enabled = !appointment.AllDayEvent;
             this.durationComboBox.Enabled = !appointment.AllDayEvent;
             this.reminderComboBox.Enabled = appointment.Notify;
 
@@ -312,7 +312,7 @@ namespace CalendarGadget {
 
         private void WeekdayCheckBoxes(bool enable) {
             this.mondayCheckBox.Visible = enable;
-            this.tuesdayCheckBox1.Visible = enable;
+            this.tuesdayCheckBox.Visible = enable;
             this.wednesdayCheckBox.Visible = enable;
             this.thursdayCheckBox.Visible = enable;
             this.fridayCheckBox.Visible = enable;
@@ -323,7 +323,7 @@ namespace CalendarGadget {
         private void RepeatUntil(bool enable) {
             this.foreverRadioButton.Enabled = enable;
             this.repeatRadioButton.Enabled = enable;
-            this.repeatUpDown2.Enabled = enable;
+            this.repeatCountUpDown.Enabled = enable;
             this.untilRadioButton.Enabled = enable;
             this.untilDateTimePicker.Enabled = enable;
         }
@@ -332,7 +332,7 @@ namespace CalendarGadget {
         /// The weekday boxes in the order of System.DayOfWeek, from Sunday.
         /// </summary>
         private CheckBox[] WeekdayBoxes() {
-            return new CheckBox[] { sundayCheckBox, mondayCheckBox, tuesdayCheckBox1, wednesdayCheckBox,
+            return new CheckBox[] { sundayCheckBox, mondayCheckBox, tuesdayCheckBox, wednesdayCheckBox,
                 thursdayCheckBox, fridayCheckBox, saturdayCheckBox };
         }
 
@@ -451,7 +451,7 @@ namespace CalendarGadget {
         /// time is still added when the all-day flag has disabled the second picker.
         /// </summary>
         private void startDateTimePicker_Validated(object sender, EventArgs e) {
-            this.appointment.Start = this.startDateTimePicker1.Value.Date.Add(this.startDateTimePicker2.Value.TimeOfDay);
+            this.appointment.Start = this.startDatePicker.Value.Date.Add(this.startTimePicker.Value.TimeOfDay);
         }
 
         private void allDayCheckBox_CheckedChanged(object sender, EventArgs e) {
@@ -533,17 +533,17 @@ namespace CalendarGadget {
                 // recurrence reopens as an end date.
                 appointment.Recurrence.End = DateTimePicker.MaximumDateTime;
                 appointment.Recurrence.Iterate = 0;
-                this.repeatUpDown2.Enabled = false;
+                this.repeatCountUpDown.Enabled = false;
                 this.untilDateTimePicker.Enabled = false;
             } else if (this.repeatRadioButton.Checked) {
-                appointment.Recurrence.Iterate = (int)this.repeatUpDown2.Value;
-                this.repeatUpDown2.Enabled = true;
+                appointment.Recurrence.Iterate = (int)this.repeatCountUpDown.Value;
+                this.repeatCountUpDown.Enabled = true;
                 this.untilDateTimePicker.Enabled = false;
             } else if (this.untilRadioButton.Checked) {
                 // The whole end day counts, whatever time of day the picker holds.
                 this.appointment.Recurrence.End = this.untilDateTimePicker.Value.Date.AddDays(1).AddTicks(-1);
                 appointment.Recurrence.Iterate = 0;
-                this.repeatUpDown2.Enabled = false;
+                this.repeatCountUpDown.Enabled = false;
                 this.untilDateTimePicker.Enabled = true;
             }
         }
@@ -604,8 +604,8 @@ namespace CalendarGadget {
             this.cancelButton = new System.Windows.Forms.Button();
             this.startsLabel = new System.Windows.Forms.Label();
             this.allDayCheckBox = new System.Windows.Forms.CheckBox();
-            this.startDateTimePicker1 = new System.Windows.Forms.DateTimePicker();
-            this.startDateTimePicker2 = new System.Windows.Forms.DateTimePicker();
+            this.startDatePicker = new System.Windows.Forms.DateTimePicker();
+            this.startTimePicker = new System.Windows.Forms.DateTimePicker();
             this.patternGroupBox = new System.Windows.Forms.GroupBox();
             this.offsetDaysLabel = new System.Windows.Forms.Label();
             this.offsetUpDown = new System.Windows.Forms.NumericUpDown();
@@ -616,7 +616,7 @@ namespace CalendarGadget {
             this.fridayCheckBox = new System.Windows.Forms.CheckBox();
             this.thursdayCheckBox = new System.Windows.Forms.CheckBox();
             this.wednesdayCheckBox = new System.Windows.Forms.CheckBox();
-            this.tuesdayCheckBox1 = new System.Windows.Forms.CheckBox();
+            this.tuesdayCheckBox = new System.Windows.Forms.CheckBox();
             this.mondayCheckBox = new System.Windows.Forms.CheckBox();
             this.unitsLabel = new System.Windows.Forms.Label();
             this.repeatUpDown = new System.Windows.Forms.NumericUpDown();
@@ -630,7 +630,7 @@ namespace CalendarGadget {
             this.descriptionLabel = new System.Windows.Forms.Label();
             this.repeatGroupBox = new System.Windows.Forms.GroupBox();
             this.untilDateTimePicker = new System.Windows.Forms.DateTimePicker();
-            this.repeatUpDown2 = new System.Windows.Forms.NumericUpDown();
+            this.repeatCountUpDown = new System.Windows.Forms.NumericUpDown();
             this.untilRadioButton = new System.Windows.Forms.RadioButton();
             this.repeatRadioButton = new System.Windows.Forms.RadioButton();
             this.foreverRadioButton = new System.Windows.Forms.RadioButton();
@@ -639,7 +639,7 @@ namespace CalendarGadget {
             ((System.ComponentModel.ISupportInitialize)(this.repeatUpDown)).BeginInit();
             this.appointmentGroupBox.SuspendLayout();
             this.repeatGroupBox.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.repeatUpDown2)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.repeatCountUpDown)).BeginInit();
             this.SuspendLayout();
             // 
             // titleLabel
@@ -709,20 +709,20 @@ namespace CalendarGadget {
             this.allDayCheckBox.UseVisualStyleBackColor = true;
             this.allDayCheckBox.CheckedChanged += new System.EventHandler(this.allDayCheckBox_CheckedChanged);
             // 
-            // startDateTimePicker1
+            // startDatePicker
             // 
-            resources.ApplyResources(this.startDateTimePicker1, "startDateTimePicker1");
-            this.startDateTimePicker1.Format = System.Windows.Forms.DateTimePickerFormat.Short;
-            this.startDateTimePicker1.Name = "startDateTimePicker1";
-            this.startDateTimePicker1.Validated += new System.EventHandler(this.startDateTimePicker_Validated);
+            resources.ApplyResources(this.startDatePicker, "startDatePicker");
+            this.startDatePicker.Format = System.Windows.Forms.DateTimePickerFormat.Short;
+            this.startDatePicker.Name = "startDatePicker";
+            this.startDatePicker.Validated += new System.EventHandler(this.startDateTimePicker_Validated);
             // 
-            // startDateTimePicker2
+            // startTimePicker
             // 
-            resources.ApplyResources(this.startDateTimePicker2, "startDateTimePicker2");
-            this.startDateTimePicker2.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
-            this.startDateTimePicker2.Name = "startDateTimePicker2";
-            this.startDateTimePicker2.ShowUpDown = true;
-            this.startDateTimePicker2.Validated += new System.EventHandler(this.startDateTimePicker_Validated);
+            resources.ApplyResources(this.startTimePicker, "startTimePicker");
+            this.startTimePicker.Format = System.Windows.Forms.DateTimePickerFormat.Custom;
+            this.startTimePicker.Name = "startTimePicker";
+            this.startTimePicker.ShowUpDown = true;
+            this.startTimePicker.Validated += new System.EventHandler(this.startDateTimePicker_Validated);
             // 
             // patternGroupBox
             // 
@@ -735,7 +735,7 @@ namespace CalendarGadget {
             this.patternGroupBox.Controls.Add(this.fridayCheckBox);
             this.patternGroupBox.Controls.Add(this.thursdayCheckBox);
             this.patternGroupBox.Controls.Add(this.wednesdayCheckBox);
-            this.patternGroupBox.Controls.Add(this.tuesdayCheckBox1);
+            this.patternGroupBox.Controls.Add(this.tuesdayCheckBox);
             this.patternGroupBox.Controls.Add(this.mondayCheckBox);
             this.patternGroupBox.Controls.Add(this.unitsLabel);
             this.patternGroupBox.Controls.Add(this.repeatUpDown);
@@ -815,12 +815,12 @@ namespace CalendarGadget {
             this.wednesdayCheckBox.UseVisualStyleBackColor = true;
             this.wednesdayCheckBox.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
-            // tuesdayCheckBox1
+            // tuesdayCheckBox
             // 
-            resources.ApplyResources(this.tuesdayCheckBox1, "tuesdayCheckBox1");
-            this.tuesdayCheckBox1.Name = "tuesdayCheckBox1";
-            this.tuesdayCheckBox1.UseVisualStyleBackColor = true;
-            this.tuesdayCheckBox1.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
+            resources.ApplyResources(this.tuesdayCheckBox, "tuesdayCheckBox");
+            this.tuesdayCheckBox.Name = "tuesdayCheckBox";
+            this.tuesdayCheckBox.UseVisualStyleBackColor = true;
+            this.tuesdayCheckBox.CheckedChanged += new System.EventHandler(this.weekdayCheckBox_CheckedChanged);
             // 
             // mondayCheckBox
             // 
@@ -900,8 +900,8 @@ namespace CalendarGadget {
             this.appointmentGroupBox.Controls.Add(this.reminderComboBox);
             this.appointmentGroupBox.Controls.Add(this.categoryComboBox);
             this.appointmentGroupBox.Controls.Add(this.allDayCheckBox);
-            this.appointmentGroupBox.Controls.Add(this.startDateTimePicker2);
-            this.appointmentGroupBox.Controls.Add(this.startDateTimePicker1);
+            this.appointmentGroupBox.Controls.Add(this.startTimePicker);
+            this.appointmentGroupBox.Controls.Add(this.startDatePicker);
             this.appointmentGroupBox.Controls.Add(this.titleTextBox);
             resources.ApplyResources(this.appointmentGroupBox, "appointmentGroupBox");
             this.appointmentGroupBox.Name = "appointmentGroupBox";
@@ -934,7 +934,7 @@ namespace CalendarGadget {
             // repeatGroupBox
             // 
             this.repeatGroupBox.Controls.Add(this.untilDateTimePicker);
-            this.repeatGroupBox.Controls.Add(this.repeatUpDown2);
+            this.repeatGroupBox.Controls.Add(this.repeatCountUpDown);
             this.repeatGroupBox.Controls.Add(this.untilRadioButton);
             this.repeatGroupBox.Controls.Add(this.repeatRadioButton);
             this.repeatGroupBox.Controls.Add(this.foreverRadioButton);
@@ -949,17 +949,17 @@ namespace CalendarGadget {
             this.untilDateTimePicker.Name = "untilDateTimePicker";
             this.untilDateTimePicker.ValueChanged += new System.EventHandler(this.repeatCheckedChanged);
             // 
-            // repeatUpDown2
+            // repeatCountUpDown
             // 
-            resources.ApplyResources(this.repeatUpDown2, "repeatUpDown2");
-            this.repeatUpDown2.Minimum = new decimal(new int[] {
+            resources.ApplyResources(this.repeatCountUpDown, "repeatCountUpDown");
+            this.repeatCountUpDown.Minimum = new decimal(new int[] {
             1,
             0,
             0,
             0});
-            this.repeatUpDown2.Name = "repeatUpDown2";
-            this.repeatUpDown2.ValueChanged += new System.EventHandler(this.repeatCheckedChanged);
-            this.repeatUpDown2.Value = new decimal(new int[] {
+            this.repeatCountUpDown.Name = "repeatCountUpDown";
+            this.repeatCountUpDown.ValueChanged += new System.EventHandler(this.repeatCheckedChanged);
+            this.repeatCountUpDown.Value = new decimal(new int[] {
             1,
             0,
             0,
@@ -1012,7 +1012,7 @@ namespace CalendarGadget {
             this.appointmentGroupBox.PerformLayout();
             this.repeatGroupBox.ResumeLayout(false);
             this.repeatGroupBox.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.repeatUpDown2)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.repeatCountUpDown)).EndInit();
             this.ResumeLayout(false);
 
         }

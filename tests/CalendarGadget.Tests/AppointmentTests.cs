@@ -40,7 +40,7 @@ namespace CalendarGadget.Tests
                 Choose(0, form =>
                 {
                     Find<TextBox>(form, "titleTextBox").Text = "Dentist";
-                    Find<DateTimePicker>(form, "startDateTimePicker2").Value = day.AddHours(10.5);
+                    Find<DateTimePicker>(form, "startTimePicker").Value = day.AddHours(10.5);
                     Find<ComboBox>(form, "durationComboBox").Text = "01:30:00";
                     Find<Button>(form, "OKbutton").PerformClick();
                 });

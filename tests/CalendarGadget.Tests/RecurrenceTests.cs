@@ -19,10 +19,10 @@ namespace CalendarGadget.Tests
         /// </summary>
         [Theory]
         [InlineData(1, "repeatUpDown=3;untilRadioButton;untilDateTimePicker=2026-01-15", 2026, 1, new[] { 6, 9, 12, 15 })]
-        [InlineData(1, "startDateTimePicker1=2026-12-30;repeatRadioButton;repeatUpDown2=3", 2027, 1, new[] { 1 })]
-        [InlineData(2, "repeatUpDown=2;tuesdayCheckBox1;thursdayCheckBox;repeatRadioButton;repeatUpDown2=4", 2026, 1, new[] { 6, 8, 20, 22 })]
+        [InlineData(1, "startDatePicker=2026-12-30;repeatRadioButton;repeatCountUpDown=3", 2027, 1, new[] { 1 })]
+        [InlineData(2, "repeatUpDown=2;tuesdayCheckBox;thursdayCheckBox;repeatRadioButton;repeatCountUpDown=4", 2026, 1, new[] { 6, 8, 20, 22 })]
         [InlineData(3, "repeatUpDown=2", 2026, 3, new[] { 6 })]
-        [InlineData(3, "startDateTimePicker1=2027-01-31", 2027, 3, new[] { 31 })]
+        [InlineData(3, "startDatePicker=2027-01-31", 2027, 3, new[] { 31 })]
         [InlineData(4, "monthlyComboBox=4;fridayCheckBox", 2026, 1, new[] { 30 })]
         [InlineData(4, "monthlyComboBox=0;mondayCheckBox;fridayCheckBox", 2026, 2, new[] { 2, 6 })]
         [InlineData(5, "reminderCheckBox;reminderComboBox=1", 2027, 1, new[] { 6 })]
