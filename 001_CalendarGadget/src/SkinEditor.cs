@@ -43,7 +43,7 @@ namespace CalendarGadget
 		private System.Windows.Forms.ToolStripMenuItem textToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem analogClockToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
-		private System.Windows.Forms.ToolStripDropDownButton toolStripDropDownButton1;
+		private System.Windows.Forms.ToolStripDropDownButton toolStripDropDownButtonImages;
 		private System.Windows.Forms.ToolStripMenuItem imageToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem removeImageToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem exportImagesToolStripMenuItem;
@@ -100,7 +100,7 @@ namespace CalendarGadget
 			this.imageFrameToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.textToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.analogClockToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-			this.toolStripDropDownButton1 = new System.Windows.Forms.ToolStripDropDownButton();
+			this.toolStripDropDownButtonImages = new System.Windows.Forms.ToolStripDropDownButton();
 			this.imageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.removeImageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 			this.exportImagesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -135,7 +135,7 @@ namespace CalendarGadget
 			this.saveToolStripButton,
 			this.toolStripSeparator,
 			this.toolStripDropDownButtonAdd,
-			this.toolStripDropDownButton1,
+			this.toolStripDropDownButtonImages,
 			this.toolStripSeparator3,
 			this.cutToolStripButton,
 			this.copyToolStripButton,
@@ -241,15 +241,15 @@ namespace CalendarGadget
 			resources.ApplyResources(this.analogClockToolStripMenuItem, "analogClockToolStripMenuItem");
 			this.analogClockToolStripMenuItem.Click += new System.EventHandler(this.analogClockToolStripMenuItem_Click);
 			// 
-			// toolStripDropDownButton1
+			// toolStripDropDownButtonImages
 			// 
-			this.toolStripDropDownButton1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.toolStripDropDownButtonImages.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
 			this.imageToolStripMenuItem,
 			this.removeImageToolStripMenuItem,
 			this.exportImagesToolStripMenuItem,
 			this.refreshImagesToolStripMenuItem});
-			resources.ApplyResources(this.toolStripDropDownButton1, "toolStripDropDownButton1");
-			this.toolStripDropDownButton1.Name = "toolStripDropDownButton1";
+			resources.ApplyResources(this.toolStripDropDownButtonImages, "toolStripDropDownButtonImages");
+			this.toolStripDropDownButtonImages.Name = "toolStripDropDownButtonImages";
 			// 
 			// imageToolStripMenuItem
 			// 
