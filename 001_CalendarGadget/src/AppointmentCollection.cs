@@ -167,9 +167,7 @@ namespace CalendarGadget
 				using (XmlReader reader = XmlReader.Create(file, settings))
 					{
 					XmlSerializer xmlSerializer = new XmlSerializer(typeof(AppointmentCollection), nameSpace);
-					AppointmentCollection appointments =
-								(AppointmentCollection)xmlSerializer.Deserialize(reader);
-					return appointments;
+					return (AppointmentCollection)xmlSerializer.Deserialize(reader);
 					}
 				}
 			}

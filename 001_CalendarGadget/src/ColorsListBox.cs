@@ -59,8 +59,8 @@ namespace CalendarGadget
 
                 using (Brush textBrush = new SolidBrush(e.ForeColor))
                 {
-                    e.Graphics.DrawString(color.Name, this.Font, textBrush, (float)(colorRect.Right + 2),
-                                          (float)e.Bounds.Top);
+                    e.Graphics.DrawString(color.Name, this.Font, textBrush, colorRect.Right + 2,
+                                          e.Bounds.Top);
                 }
 
                 e.DrawFocusRectangle();

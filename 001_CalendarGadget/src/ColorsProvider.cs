@@ -47,25 +47,22 @@ namespace CalendarGadget
 			System.Reflection.PropertyInfo[] pi = clrType.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static);
 			int len = 0;
 			// A first pass counts the Color properties and a second pass fills an array of exactly
-			// that size. The value read in the first pass is unused.
+			// that size.
 			foreach (System.Reflection.PropertyInfo p in pi)
 				{
 				if(p.PropertyType.Equals(typeof(Color)))
 					{
-					Color col = (Color)p.GetValue(clrType, null);
 					len++;
 					}
 				}
 		
 			object[] ret = new object[len];
 			len = 0;
-			Color clr;
 			foreach (System.Reflection.PropertyInfo p in pi)
 				{
 				if(p.PropertyType.Equals(typeof(Color)))
 					{
-					clr = (Color)p.GetValue(clrType, null);
-					ret[len++] = clr;
+					ret[len++] = p.GetValue(clrType, null);
 					}
 				}
 		
@@ -84,20 +81,17 @@ namespace CalendarGadget
 				{
 				if(p.PropertyType.Equals(typeof(Color)))
 					{
-					Color col = (Color)p.GetValue(clrType, null);
 					len++;
 					}
 				}
 		
 			object[] ret = new object[len];
 			len = 0;
-			Color clr;
 			foreach (System.Reflection.PropertyInfo p in pi)
 				{
 				if(p.PropertyType.Equals(typeof(Color)))
 					{
-					clr = (Color)p.GetValue(clrType, null);
-					ret[len++] = clr;
+					ret[len++] = p.GetValue(clrType, null);
 					}
 				}
 		

@@ -313,7 +313,7 @@ namespace CalendarGadget
                 int padHeight = padSize.Height;
                 // Halves use integer division. A control at (10,10) sized 150x20 has MiddleTop at
                 // (82,10), RightMiddle at (154,17) and RightBottom at (154,24).
-                Rectangle[] pads = new Rectangle[] {
+                return new Rectangle[] {
                     new Rectangle(this.location, padSize),
                     new Rectangle(new Point(x + width / 2 - padWidth / 2, y), padSize),
                     new Rectangle(new Point(x + width - padWidth, y), padSize),
@@ -323,7 +323,6 @@ namespace CalendarGadget
                     new Rectangle(new Point(x + width / 2 - padWidth / 2, y + height - padHeight), padSize),
                     new Rectangle(new Point(x + width - padWidth, y + height - padHeight), padSize)
                 };
-                return pads;
             }
         }
 
@@ -974,13 +973,12 @@ namespace CalendarGadget
                     throw new ObjectDisposedException(typeof(ControlBase).Name);
                 if (value == null) // user ANE
                     throw new ArgumentNullException(typeof(ControlBase).Name);
-                TimeZoneInformation tzi = (TimeZoneInformation)value;
-                if (tzi.Index != timeZone)
+                if (value.Index != timeZone)
                 {
                     // This goes through the TimeZone setter so PropertyChanged fires once.
                     // UseTimeZone is left unchanged, so picking a zone alone does not change the
                     // displayed date.
-                    TimeZone = tzi.Index;
+                    TimeZone = value.Index;
                 }
             }
         }

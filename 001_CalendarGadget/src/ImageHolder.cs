@@ -282,8 +282,8 @@ namespace CalendarGadget
 				// We'll draw the entire image.
 				Rectangle srcBounds = new Rectangle(0, 0, src.Width, src.Height);
 
-				float srcAspectRatio = (float)src.Width / (float)src.Height;
-				float dstAspectRatio = (float)dest.Width / (float)dest.Height;
+				float srcAspectRatio = (float)src.Width / src.Height;
+				float dstAspectRatio = (float)dest.Width / dest.Height;
 				// We're keeping the aspect ratio of the image and letting excess window
 				// area stay transparent.  Pick the correct location based on the source
 				// image's aspect ratio.
@@ -291,7 +291,7 @@ namespace CalendarGadget
 				{
 					// The destination rectangle is too tall, update its size (and by extension position)
 					dstRect.Width = dest.Width;
-					dstRect.Height = (int)((float)dest.Width / (float)srcAspectRatio);
+					dstRect.Height = (int)(dest.Width / srcAspectRatio);
 					dstRect.X = 0;
 					dstRect.Y = (dest.Height - dstRect.Height) / 2;
 				}
@@ -299,7 +299,7 @@ namespace CalendarGadget
 				{
 					// The destination rectangle is too wide, update its size (and by extension position)
 					dstRect.Height = dest.Height;
-					dstRect.Width = (int)((float)dest.Height * (float)srcAspectRatio);
+					dstRect.Width = (int)(dest.Height * srcAspectRatio);
 					dstRect.X = (dest.Width - dstRect.Width) / 2;
 					dstRect.Y = 0;
 				}

@@ -625,21 +625,19 @@ namespace CalendarGadget
 		/// </summary>
 		private int DayFromPoint(Point point)
 			{
-			int result = 0;
 			int days = DateComputations.GetDaysInMonth(this.Date);
 			for (int day = 1; day <= days; day++)
 				if (this.Cell(day).Contains(point) == true)
 					return day;
-			return result;
+			return 0;
 			}
 
 		private DateTime DateFromPoint(Point point)
 			{
 			int day = this.DayFromPoint(point);
-			DateTime date = this.Date;
 			// A miss (day 0) falls back to the 1st, so the appointment menu always gets a valid
 			// date even when the click lands between cells.
-			return new DateTime(date.Year, this.Date.Month, day == 0 ? 1 : day);
+			return new DateTime(this.Date.Year, this.Date.Month, day == 0 ? 1 : day);
 			}
 
 		/// <summary>
@@ -669,14 +667,12 @@ namespace CalendarGadget
 			{
 			// Only the appointment menu command is handled here; every other command goes to the
 			// base class with the point still in unshifted coordinates.
-			Command command = OnClickCommand;
-			if (command == Command.AppointmentMenu)
+			if (OnClickCommand == Command.AppointmentMenu)
 				{
 				// subtract position
-				Point location = this.Location;
 				// Cell rectangles are relative to the control, so the click point is moved into
 				// control coordinates before hit-testing.
-				point.Offset(-location.X, -this.Location.Y);
+				point.Offset(-this.Location.X, -this.Location.Y);
 				
 				Commander.AppointmentMenuCommand(this.DateFromPoint(point), ScheduleFromDay(DayFromPoint(point)));
 				return;
@@ -690,14 +686,12 @@ namespace CalendarGadget
 		public override string GetTooltip(Point point)
 			{
 			// subtract position
-			Point location = this.Location;
-			point.Offset(-location.X, -this.Location.Y);
+			point.Offset(-this.Location.X, -this.Location.Y);
 
 			int day = this.DayFromPoint(point);
 			if (day != 0)
 				{
-				DateTime date = this.Date;
-				DateTime displayDate = new DateTime(date.Year, this.Date.Month, day);
+				DateTime displayDate = new DateTime(this.Date.Year, this.Date.Month, day);
 				// The descriptions array is indexed by day number (slot 0 unused), so the length
 				// must exceed the day. A missing array or a short one yields an empty description
 				// instead of an index error.
@@ -762,7 +756,7 @@ namespace CalendarGadget
 							{
 							// The circle is drawn before the day numbers, so the number text
 							// paints on top of the ring.
-							pen = new Pen(brush, (float)this.circleThickness);
+							pen = new Pen(brush, this.circleThickness);
 							graphics.DrawEllipse(pen, this.Cell(day));
 							}
 

@@ -320,33 +320,27 @@ namespace CalendarGadget
 				// Seasonal, Easter and Advent patterns ignore start, End and Interval; Offset
 				// moves the date in days and may push it into another year.
 				case Pattern.Spring:
-					DateTime springDate = DateComputations.EquinoxSolstice(year, Season.Spring);
-					dates.Add(springDate.AddDays(offset));
+					dates.Add(DateComputations.EquinoxSolstice(year, Season.Spring).AddDays(offset));
 					break;
 
 				case Pattern.Summer:
-					DateTime summerDate = DateComputations.EquinoxSolstice(year, Season.Summer);
-					dates.Add(summerDate.AddDays(offset));
+					dates.Add(DateComputations.EquinoxSolstice(year, Season.Summer).AddDays(offset));
 					break;
 
 				case Pattern.Autumn:
-					DateTime autumnDate = DateComputations.EquinoxSolstice(year, Season.Autumn);
-					dates.Add(autumnDate.AddDays(offset));
+					dates.Add(DateComputations.EquinoxSolstice(year, Season.Autumn).AddDays(offset));
 					break;
 
 				case Pattern.Winter:
-					DateTime winterDate = DateComputations.EquinoxSolstice(year, Season.Winter);
-					dates.Add(winterDate.AddDays(offset));
+					dates.Add(DateComputations.EquinoxSolstice(year, Season.Winter).AddDays(offset));
 					break;
 
 				case Pattern.Easter:
-					DateTime easterDate = DateComputations.Easter(year);
-					dates.Add(easterDate.AddDays(offset));
+					dates.Add(DateComputations.Easter(year).AddDays(offset));
 					break;
 
 				case Pattern.Advent:
-					DateTime adventDate = DateComputations.Advent(year);
-					dates.Add(adventDate.AddDays(offset));
+					dates.Add(DateComputations.Advent(year).AddDays(offset));
 					break;
 
 				default:

@@ -72,8 +72,7 @@ namespace CalendarGadget
 			using (TextReader reader = new StringReader(xmlText))
 			{
 				XmlSerializer xs = new XmlSerializer(typeof(Skin), nameSpace);
-				Skin skin = (Skin)xs.Deserialize(reader);
-				return skin;
+				return (Skin)xs.Deserialize(reader);
 			}
 		}
 

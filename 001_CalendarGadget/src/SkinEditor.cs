@@ -735,8 +735,7 @@ namespace CalendarGadget
 			}
 			// The name is the control's current Name plus the count of calendar controls of the
 			// exact same type, plus one. Two MonthControls and the name "Month" give "Month3".
-			string name = String.Format(CultureInfo.CurrentCulture, "{0}{1}", control.Name, count + 1);
-			return name;
+			return String.Format(CultureInfo.CurrentCulture, "{0}{1}", control.Name, count + 1);
 		}
 
 		/// <summary>

@@ -56,8 +56,7 @@ namespace CalendarGadget {
 
         public override int GetHashCode() {
             // Hashes the same four fields that == compares, so equal values hash alike.
-            var h = fontFamily.GetHashCode() ^ graphicsUnit.GetHashCode() ^ size.GetHashCode() ^ style.GetHashCode();
-            return h;
+            return fontFamily.GetHashCode() ^ graphicsUnit.GetHashCode() ^ size.GetHashCode() ^ style.GetHashCode();
         }
 
         public static bool operator == (XmlFont left, XmlFont right) {
