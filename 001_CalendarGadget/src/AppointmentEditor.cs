@@ -176,9 +176,9 @@ namespace CalendarGadget {
                 this.WeekdayBoxes()[day].Checked = weekdays[day];
             }
 
-            // Patterns not listed below stay at index 0, which the selection handler maps to
+            // Patterns not listed below stay at noneIndex, which the selection handler maps to
             // Pattern.None.
-            int recurrenceIndex = 0;
+            int recurrenceIndex = noneIndex;
             switch (appointment.Recurrence.Pattern) {
                 case Pattern.Daily:
                     recurrenceIndex = dailyIndex;

@@ -875,10 +875,10 @@ namespace CalendarGadget
 				if (this.monthStyle == MonthControlStyle.SevenByFive)
 					{
 					int day = DateComputations.GetDaysInMonth(this.Date);
-					int temp = (int)DateComputations.FirstDayofMonth(this.Date).DayOfWeek + day - 1; // make day zero Sunday
+					int lastCell = (int)DateComputations.FirstDayofMonth(this.Date).DayOfWeek + day - 1; // make day zero Sunday
 					// When the last day spills into the folded sixth row, a half-height divider is
 					// drawn across row 4. It stops at the right edge of the last day's cell.
-					if (temp / 7 == 5)
+					if (lastCell / 7 == 5)
 						{
 						start.Y = 5 * this.cellSize.Height - this.cellSize.Height / 2; end.Y = start.Y;
 						end.X = this.Cell(day).Right;

@@ -22,17 +22,17 @@ namespace CalendarGadget {
 
                 // WorkingArea leaves out the taskbar, so its Bottom is where the notice rises
                 // from.
-                var sa = Screen.PrimaryScreen.WorkingArea;
+                var workingArea = Screen.PrimaryScreen.WorkingArea;
                 // ApplySkin has sized the notice to its background image; one whose image was taken
                 // out of the skin keeps the size it had.
                 var bounds = Size;
                 // In skin-edit mode the notice sits fully visible with no animation, 10 px from
                 // the right edge.
                 if (SkinableForm.SkinEdit()) {
-                    Location = new Point(sa.Right - bounds.Width - 10, sa.Bottom - bounds.Height);
+                    Location = new Point(workingArea.Right - bounds.Width - 10, workingArea.Bottom - bounds.Height);
                 } else {
                     // Starts just below the working area and is slid up by the timer.
-                    Location = new Point(sa.Right - bounds.Width - 10, sa.Bottom);
+                    Location = new Point(workingArea.Right - bounds.Width - 10, workingArea.Bottom);
                     effectState = EffectState.Open;
                     effectTimer.Enabled = true;
                 }
