@@ -62,7 +62,7 @@ namespace CalendarGadget
 			Rectangle rect = new Rectangle(Point.Empty, Size);
 
 			// Determine what to render.
-			string content = string.Empty; ;
+			string content = string.Empty;
 			switch (weekdayStyle) {
 			case WeekdaysControl.WeekdayNameStyle.AbbreviatedName: {
 					content = CultureInfo.CurrentCulture.DateTimeFormat.GetAbbreviatedDayName(Date.DayOfWeek);

@@ -170,7 +170,7 @@ namespace CalendarGadget
 		#region Properties
 
 		/// <summary>
-		/// Gets or sets Calendar skininglet
+		/// Gets or sets Calendar skinlet
 		/// </summary>
 		[Browsable(false)]
 		public Skinlet Calendar
@@ -210,7 +210,7 @@ namespace CalendarGadget
 		}
 
 		/// <summary>
-		/// Gets or sets Notice skininglet
+		/// Gets or sets Notice skinlet
 		/// </summary>
 		[Browsable(false)]
 		public Skinlet Notice
