@@ -37,7 +37,7 @@ namespace CalendarGadget
 		/// <summary>
 		/// Creates a copy of the instance.
 		/// </summary>
-		/// <returns>Confirmant copy of the instance.</returns>
+		/// <returns>Copy of the instance.</returns>
 		public override object Clone() {
 			// No disposed check here, unlike the base Clone.
 			return new BackgroundControl(this);

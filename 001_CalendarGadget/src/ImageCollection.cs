@@ -53,7 +53,7 @@ namespace CalendarGadget
 		/// subscriber hears about all of them. A renamed image still stands under its old key, so
 		/// it is keyed again by its new name.
 		/// </summary>
-		private void ControlPropertyChangedCallback(object sender, EventArgs e) {
+		private void ImagePropertyChangedCallback(object sender, EventArgs e) {
 			ImageHolder holder = (ImageHolder)sender;
 			if (!this.Contains(holder.Name)) {
 				foreach (KeyValuePair<string, ImageHolder> pair in this.Dictionary) {
@@ -156,7 +156,7 @@ namespace CalendarGadget
 			// Subscribe once inserted, so a holder whose duplicate key makes the base insert throw
 			// is not left attached.
 			base.InsertItem(index, item);
-			item.PropertyChanged += new EventHandler(this.ControlPropertyChangedCallback);
+			item.PropertyChanged += new EventHandler(this.ImagePropertyChangedCallback);
 			OnPropertyChanged(EventArgs.Empty);
 		}
 
@@ -170,7 +170,7 @@ namespace CalendarGadget
 
 			// Unhook before removal so a removed image can no longer raise this collection's
 			// event.
-			this[index].PropertyChanged -= new EventHandler(this.ControlPropertyChangedCallback);
+			this[index].PropertyChanged -= new EventHandler(this.ImagePropertyChangedCallback);
 			base.RemoveItem(index);
 			OnPropertyChanged(EventArgs.Empty);
 		}
@@ -188,8 +188,8 @@ namespace CalendarGadget
 
 			// Swap the handler from the old holder to the new one so only current members report
 			// changes.
-			this[index].PropertyChanged -= new EventHandler(this.ControlPropertyChangedCallback);
-			item.PropertyChanged += new EventHandler(this.ControlPropertyChangedCallback);
+			this[index].PropertyChanged -= new EventHandler(this.ImagePropertyChangedCallback);
+			item.PropertyChanged += new EventHandler(this.ImagePropertyChangedCallback);
 			base.SetItem(index, item);
 			OnPropertyChanged(EventArgs.Empty);
 		}
@@ -203,7 +203,7 @@ namespace CalendarGadget
 			// Clearing also disposes every holder, so images handed to Add are owned by the
 			// collection and must not be used after Clear or Dispose.
 			foreach (ImageHolder holder in Items) {
-				holder.PropertyChanged -= new EventHandler(this.ControlPropertyChangedCallback);
+				holder.PropertyChanged -= new EventHandler(this.ImagePropertyChangedCallback);
 				holder.Dispose();
 			}
 			base.ClearItems();
@@ -212,7 +212,7 @@ namespace CalendarGadget
 
 		/// <summary>
 		/// The key is read on insert; a holder renamed later is keyed again by
-		/// ControlPropertyChangedCallback.
+		/// ImagePropertyChangedCallback.
 		/// </summary>
 		protected override string GetKeyForItem(ImageHolder item) {
 			if (disposed) {

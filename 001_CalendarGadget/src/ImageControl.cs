@@ -66,7 +66,7 @@ namespace CalendarGadget
 					OnPropertyChanged(EventArgs.Empty);
 				}
 			}
-		} // end: Property ImageName
+		} // end: Property ImageNames
 
 		public void Add(string ir) {
 			if (IsDisposed()) {

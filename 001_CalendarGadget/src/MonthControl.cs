@@ -786,11 +786,11 @@ namespace CalendarGadget
 						}
 					else
 						{
-						Image image2 = image; // we might want to change the day image under certain circumstances
+						Image cellImage = image; // we might want to change the day image under certain circumstances
 						if (i == day && imageToday != null) // current day
-							image2 = imageToday;
+							cellImage = imageToday;
 						
-						this.DrawCell(graphics, image2, i);
+						this.DrawCell(graphics, cellImage, i);
 						}
 					}
 
